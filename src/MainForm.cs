@@ -35,9 +35,6 @@ namespace RpaRobotSimulator {
 
 			InitializeComponent();
 			mRand = new Random();
-			dataGridViewSimulationDetail.DataSource = this.mRobotSimList;
-			dataGridViewQueueManagement.DataSource = this.mQueueManagementList;
-			dataGridViewRPA.DataSource = this.mRpaServiceSimList;
 
 			//Handle Robot simulator
 			mRobotSimulator = new RobotSimulator(this);
@@ -60,6 +57,7 @@ namespace RpaRobotSimulator {
 			{
 				OpenNewQueueManagementTemplate();
 			}
+			BindGrids();
 			UpdateAllRobotsCount();
 			UpdateAllRPAServiceCount();
 			LoadSettings();
@@ -317,8 +315,26 @@ namespace RpaRobotSimulator {
 			}
 		}
 
+		/// <summary>
+		/// Binds the grids to their lists. Mono's DataGridView fails when a bound, empty list gets its
+		/// first item, so the grids are bound once the lists are filled, and detached while they are refilled.
+		/// </summary>
+		private void BindGrids() {
+			dataGridViewSimulationDetail.DataSource = this.mRobotSimList;
+			dataGridViewQueueManagement.DataSource = this.mQueueManagementList;
+			dataGridViewRPA.DataSource = this.mRpaServiceSimList;
+		}
+
+		private void RefillLists(Action refill) {
+			dataGridViewSimulationDetail.DataSource = null;
+			dataGridViewQueueManagement.DataSource = null;
+			dataGridViewRPA.DataSource = null;
+			refill();
+			BindGrids();
+		}
+
 		private void tsmiOpenTemplate_Click(object sender, EventArgs e) {
-			OpenNewTemplate();
+			RefillLists(OpenNewTemplate);
 		}
 
 		private void tsmiOpen_Click(object sender, EventArgs e) {
@@ -328,7 +344,7 @@ namespace RpaRobotSimulator {
 			fileDialog.RestoreDirectory = true;
 			if (fileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK) {
 				//Load the file
-				LoadJsonFile(fileDialog.FileName);
+				RefillLists(() => LoadJsonFile(fileDialog.FileName));
 			}
 		}
 
