@@ -427,7 +427,7 @@ namespace RpaRobotSimulator {
 					}
 				} else {
 					info.IsRunning = false;
-					MessageBoxEx.Show(this, "Please fill all required fields before starting simulation.\\nRow Number: " + (e.RowIndex + 1));
+					MessageBoxEx.Show(this, "Please fill all required fields before starting simulation.\nRow Number: " + (e.RowIndex + 1));
 					return;
 				}
 			}else if (e.ColumnIndex == isReadyForWorkDataGridViewCheckBoxColumn.Index && e.RowIndex != -1)
@@ -480,7 +480,7 @@ namespace RpaRobotSimulator {
 					}
 				} else {
 					info.IsRunning = false;
-					MessageBoxEx.Show(this, "Please fill all required fields before starting simulation.\\nRow Number: " + (e.RowIndex + 1));
+					MessageBoxEx.Show(this, "Please fill all required fields before starting simulation.\nRow Number: " + (e.RowIndex + 1));
 				}
 			}
 		}
@@ -588,7 +588,7 @@ namespace RpaRobotSimulator {
 				if (!info.IsReady())
 				{
 					info.IsRunning = false;
-					MessageBoxEx.Show(this, "Please fill all required fields before starting simulation.\\nRow Number: " + (e.RowIndex + 1));
+					MessageBoxEx.Show(this, "Please fill all required fields before starting simulation.\nRow Number: " + (e.RowIndex + 1));
 					dataGridViewRPA.RefreshEdit();
 					return;
 				}

@@ -602,13 +602,12 @@ namespace RpaRobotSimulator
                 Robot theRobot = rpaInfo.Robots.FirstOrDefault(r => r.Name == robot.RobotId);
                 message = FormatMessage(rpaInfo.RPAServiceName + " -- Robot " + robot.RobotId + ": Processing command [" + robot.Command + "]");
                 MessageGenerated?.Invoke(message, RobotMessageType.Heartbeat);
-                // Plain stop matches neither branch, so the robot is not removed although the
-                // message says it was processed.
+                // kill and stop_now drop the robot at once; stop removes it signed off.
                 if (command == "kill" || command == "stop_now")
                 {
                     commandInvoker.Invoke(theRobot, true);
                 }
-                else if (command == "start")
+                else if (command == "start" || command == "stop")
                 {
                     commandInvoker.Invoke(theRobot, false);
                 }

@@ -110,7 +110,10 @@ namespace RpaRobotSimulator
                 {
                     PackageId = mInfo.StartupPackage,
                     ConfigId = mInfo.StartupConfig,
-                    ApplicationStatus = mInfo.RobotApplicationStatus
+                    ApplicationStatus = mInfo.RobotApplicationStatus,
+                    ProcessMinTime = mInfo.ProcTimeMin,
+                    ProcessMaxTime = mInfo.ProcTimeMax,
+                    FailurePercent = mInfo.FailurePercentage
                 };
 
                 mRobotList.Add(robot);
@@ -476,7 +479,7 @@ namespace RpaRobotSimulator
                     string msg = @"=================== Error Message ===================" + NEWLINE +
                         $" Robot {robot.Name}  FAILED: status code: {response.StatusCode} " + NEWLINE +
                         @"-------------------- Response Content --------------------" + NEWLINE +
-                        $" {response.Content} " + NEWLINE +
+                        $" {response.Content.ReadAsStringAsync().Result} " + NEWLINE +
                         @"-------------------- End of Response Content --------------------" +
                         NEWLINE +
                         @"=================== End of Error Message ===================";

@@ -31,7 +31,7 @@ namespace RpaRobotSimulator
         public int SwitchingTime { get; set; }
 
         /// <summary>
-        /// Starts true and is copied onto a matching robot by UpdateApplicationStatus.
+        /// Starts true and is copied onto every robot of the simulation by UpdateApplicationStatus.
         /// </summary>
         public bool RobotApplicationStatus { get; set; } = true;
 

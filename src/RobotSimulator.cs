@@ -161,12 +161,8 @@ namespace RpaRobotSimulator
         {
             if (info != null && info.SimulationHandleId != null && mRobotSimQueueList.TryGetValue(info.SimulationHandleId, out RobotSession session))
             {
-                // Only the first robot whose name contains the prefix gets the status.
-                var robot = session.RobotList.Find(r => r.Name.Contains(info.RobotNamePrefix));
-                if (robot != null)
-                {
-                    robot.ApplicationStatus = info.RobotApplicationStatus;
-                }
+                // Every robot of the simulation gets the status.
+                session.RobotList.ForEach(robot => robot.ApplicationStatus = info.RobotApplicationStatus);
             }
         }
 

@@ -31,15 +31,11 @@ namespace RpaRobotSimulator
         [JsonProperty("api_registration_version")]
         public string ApiRegistrationVersion { get; set; }
 
-        /// <summary>
-        /// The key "api_heartbeat_version" fills ApiSignoffVersion, and "api_signoff_version" fills
-        /// ApiHeartbeatVersion below; renaming either side changes which value is read.
-        /// </summary>
         [JsonProperty("api_heartbeat_version")]
-        public string ApiSignoffVersion { get; set; }
+        public string ApiHeartbeatVersion { get; set; }
 
         [JsonProperty("api_signoff_version")]
-        public string ApiHeartbeatVersion { get; set; }
+        public string ApiSignoffVersion { get; set; }
 
         [JsonProperty("api_profile_version")]
         public string ApiProfileVersion { get; set; }

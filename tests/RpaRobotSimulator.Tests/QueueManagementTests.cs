@@ -1,0 +1,82 @@
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace RpaRobotSimulator.Tests
+{
+    /// <summary>
+    /// The Queue Management tab of the main window against the server stand-in.
+    /// </summary>
+    public class QueueManagementTests
+    {
+        private static void WorkOff(StandIn standIn, params int[] assignments)
+        {
+            foreach (int id in assignments)
+            {
+                RobotClient.HttpPost(Settings.UrlCombine(Settings.RobotManagerUrl, "api/v1/assignments/A-" + id), "{}", StandIn.OPERATOR, StandIn.PASSWORD);
+            }
+        }
+
+        [Fact]
+        public void RowSwitchedOnKeepsItsQueueBetweenMinAndMaxUntilSwitchedOff() => Ui.Run(() =>
+        {
+            using (var standIn = new StandIn())
+            {
+                var form = Ui.Show(new MainForm());
+                var grid = Ui.Find<DataGridView>(form, "dataGridViewQueueManagement");
+                var info = (QueueManagementInfo)grid.Rows[0].DataBoundItem;
+                info.DesiredCaseCountMin = 2;
+                info.DesiredCaseCountMax = 4;
+
+                grid.Rows[0].Cells["isRunningDataGridViewCheckBoxColumnQueueMng"].Value = true;
+                Ui.WaitFor(() => "4".Equals(grid.Rows[0].Cells["currentCaseCountDataGridViewTextBoxColumn"].FormattedValue), "the count of a filled queue");
+                Assert.Equal(4, standIn.Server.OpenAssignments("AddressChange"));
+
+                WorkOff(standIn, 1, 2, 3);
+                Ui.WaitFor(() => standIn.Requests("POST api/v1/cases operator").Count == 7, "the queue to be topped up");
+                Ui.WaitFor(() => info.CurrentCaseCount == 4, "the count of the topped up queue");
+
+                grid.Rows[0].Cells["isRunningDataGridViewCheckBoxColumnQueueMng"].Value = false;
+                Ui.Pump(3500);
+                WorkOff(standIn, 4, 5, 6);
+                Ui.Pump(4000);
+
+                Assert.Equal(7, standIn.Requests("POST api/v1/cases operator").Count);
+                Assert.Equal(1, standIn.Server.OpenAssignments("AddressChange"));
+                Assert.All(standIn.Requests("POST api/v1/cases operator"), r => Assert.Contains(RobotSimulationTests.ADDRESS_CHANGE, r));
+                form.Hide();
+            }
+        });
+
+        [Fact]
+        public void CaseCreationShortcutAddsCasesOfTheTypedCaseType() => Ui.Run(() =>
+        {
+            using (var standIn = new StandIn())
+            using (var answer = new MessageBoxAnswer())
+            {
+                var form = Ui.Show(new MainForm());
+                var caseType = Ui.Find<TextBox>(form, "textBoxQueueName");
+                var result = Ui.Find<Label>(form, "labelAddCaseResult");
+
+                caseType.Text = " BP-BankerPro-Work-OpenAccount ";
+                Ui.Click(form, "btnAddOne");
+                Ui.WaitFor(() => result.Text == "Added 1 Case Successfully", "one case");
+                Ui.Click(form, "btnAddFive");
+                Ui.WaitFor(() => result.Text == "Added 5 Cases Successfully", "five cases");
+                Assert.Equal(6, standIn.Server.OpenAssignments("OpenAccount"));
+
+                caseType.Text = "Unknown-Type";
+                Ui.Click(form, "btnAddOne");
+                Ui.WaitFor(() => result.Text == "Incorrect CaseID: Unknown-Type", "the unknown case type");
+
+                caseType.Text = " ";
+                Ui.Click(form, "btnAddFive");
+                Ui.Pump(300);
+                Assert.Equal(new[] { "Queue Name Cannot Be Empty" }, answer.Texts);
+                Assert.Equal(7, standIn.Requests("POST api/v1/cases").Count);
+                Ui.WaitFor(() => result.Text == string.Empty, "the result to be hidden");
+                form.Hide();
+            }
+        });
+    }
+}

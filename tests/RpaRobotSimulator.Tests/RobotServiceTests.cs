@@ -1,0 +1,239 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace RpaRobotSimulator.Tests
+{
+    /// <summary>
+    /// The Robot Service tab of the main window against the server stand-in.
+    /// </summary>
+    public class RobotServiceTests
+    {
+        private const string ON_OFF = "colOnOff";
+
+        private static RPAServiceInfo Row(DataGridView grid, string prefix, int robotCount = 1)
+        {
+            var info = (RPAServiceInfo)grid.Rows[0].DataBoundItem;
+            info.RobotNamePrefix = prefix;
+            info.RobotCount = robotCount;
+            info.ProcTimeMin = 0;
+            info.ProcTimeMax = 1;
+            info.FailurePercentage = 0;
+            return info;
+        }
+
+        private static DataGridView Grid(MainForm form)
+        {
+            return Ui.Find<DataGridView>(form, "dataGridViewRPA");
+        }
+
+        private static string RobotsToolTip(DataGridView grid)
+        {
+            return grid.Rows[0].Cells[2].ToolTipText;
+        }
+
+        private static List<string> Messages(MainForm form)
+        {
+            var messages = new List<string>();
+            form.RpaServiceSimulator.MessageGenerated += (message, type) => { lock (messages) messages.Add(type + " " + message); };
+            return messages;
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void RowSwitchedOnRunsTheRobotsTheServerStartsUntilSwitchedOff(bool synchronous) => Ui.Run(() =>
+        {
+            using (var standIn = new StandIn())
+            {
+                var form = Ui.Show(new MainForm());
+                var messages = Messages(form);
+                Ui.Find<CheckBox>(form, "cbSynchronousProcess").Checked = synchronous;
+                var grid = Grid(form);
+                string prefix = synchronous ? "Sync" : "Async";
+                string robot = prefix.ToUpperInvariant() + "00";
+                string service = prefix.ToUpperInvariant() + "_RPASERVICEOPERATOR";
+                var info = Row(grid, prefix);
+                form.QueueManager.AddCaseToQueue(RobotSimulationTests.ADDRESS_CHANGE, 1);
+
+                grid.Rows[0].Cells[ON_OFF].Value = true;
+                Ui.WaitFor(() => standIn.Server.OpenAssignments("AddressChange") == 0, "the started robot to work the case");
+                Ui.WaitFor(() => RobotsToolTip(grid) == robot + ": Running", "the robot shown running");
+
+                Assert.Single(standIn.Requests("POST PRRestService/robotics/v1/rpaservice/register operator", "\"service_operator_id\":\"" + service + "\"", "\"robot_id\":\"" + robot + "\""));
+                Assert.NotEmpty(standIn.Requests("GET PRRestService/robotics/v1/rpaservice/profile " + service));
+                Assert.NotEmpty(standIn.Requests("POST PRRestService/robotics/v1/rpaservice/heartbeat " + service));
+                Assert.Single(standIn.Requests("rpaservice/commandstatus " + service, "\"command\":\"start\"", "\"status\":\"delivered\""));
+                Assert.Single(standIn.Requests("register operator", "\"robotName\":\"" + robot + "\""));
+                Assert.Single(standIn.Requests("POST api/v1/assignments/A-1 " + robot, "\"caseResult\":\"Completed\""));
+                Assert.Equal(1, info.HeartbeatInterval);
+                Assert.Equal("1", grid.Rows[0].Cells["colHeartbeatInterval"].FormattedValue);
+                lock (messages)
+                {
+                    Assert.Contains(messages, m => m.Contains("\"password\":\"********\""));
+                    Assert.DoesNotContain(messages, m => m.Contains(info.SessionPassword));
+                }
+
+                grid.Rows[0].Cells[ON_OFF].Value = false;
+                Ui.WaitFor(() => standIn.Requests("signoff " + robot).Any(), "the robot to sign off");
+                int heartbeats = standIn.Requests("rpaservice/heartbeat").Count;
+                Ui.Pump(2500);
+
+                Assert.Equal(heartbeats, standIn.Requests("rpaservice/heartbeat").Count);
+                Assert.Equal(RPAServiceState.Stopped, info.ServiceState);
+                Assert.Empty(info.Robots);
+                Assert.False(grid.Rows[0].ReadOnly);
+                form.Hide();
+            }
+        });
+
+        [Fact]
+        public void AllOnStartsEveryServiceAndAllOffStopsThem() => Ui.Run(() =>
+        {
+            using (var standIn = new StandIn())
+            {
+                var form = Ui.Show(new MainForm());
+                var grid = Grid(form);
+                var robots = grid.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => ((RPAServiceInfo)r.DataBoundItem).RobotNamePrefix.ToUpperInvariant() + "00").ToList();
+
+                Ui.Click(form, "allOnRPAService");
+                Ui.WaitFor(() => robots.All(r => standIn.Requests("heartbeat " + r).Any()), "every service's robot");
+                Ui.Click(form, "allOffRPAService");
+                Ui.WaitFor(() => robots.All(r => standIn.Requests("signoff " + r).Any()), "every robot to sign off");
+
+                Assert.Equal(3, standIn.Requests("rpaservice/register").Count);
+                Assert.All(grid.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow), r => Assert.False(((RPAServiceInfo)r.DataBoundItem).IsRunning));
+                form.Hide();
+            }
+        });
+
+        [Fact]
+        public void StopSignsTheRobotOffWhileKillAndStopNowDropIt() => Ui.Run(() =>
+        {
+            using (var standIn = new StandIn())
+            {
+                var form = Ui.Show(new MainForm());
+                var grid = Grid(form);
+                Row(grid, "Cmd", robotCount: 3);
+                grid.Rows[0].Cells[ON_OFF].Value = true;
+                Ui.WaitFor(() => RobotsToolTip(grid) == "CMD00: Running, CMD01: Running, CMD02: Running", "the robots running");
+
+                standIn.Server.SetServiceRobotCommand("CMD00", "stop");
+                standIn.Server.SetServiceRobotCommand("CMD01", "kill");
+                standIn.Server.SetServiceRobotCommand("CMD02", "stop_now");
+                Ui.WaitFor(() => RobotsToolTip(grid) == "CMD00: Stopped, CMD01: Stopped, CMD02: Stopped", "the robots stopped");
+
+                Assert.Single(standIn.Requests("signoff CMD00"));
+                Assert.Empty(standIn.Requests("signoff CMD01"));
+                Assert.Empty(standIn.Requests("signoff CMD02"));
+                grid.Rows[0].Cells[ON_OFF].Value = false;
+                Ui.Pump(500);
+                form.Hide();
+            }
+        });
+
+        [Fact]
+        public void ApplicationStatusOfTheRowReachesItsRobots() => Ui.Run(() =>
+        {
+            using (var standIn = new StandIn())
+            {
+                var form = Ui.Show(new MainForm());
+                var grid = Grid(form);
+                Row(grid, "App", robotCount: 2);
+                grid.Rows[0].Cells[ON_OFF].Value = true;
+                Ui.WaitFor(() => standIn.Requests("assignments/next APP00").Any() && standIn.Requests("assignments/next APP01").Any(), "both robots polling");
+
+                grid.Rows[0].Cells["colApplicationStatus"].Value = false;
+                Ui.Pump(1500);
+                int polls = standIn.Requests("assignments/next APP").Count;
+                Ui.Pump(3000);
+
+                Assert.Equal(polls, standIn.Requests("assignments/next APP").Count);
+                grid.Rows[0].Cells[ON_OFF].Value = false;
+                Ui.WaitFor(() => standIn.Requests("signoff APP").Count == 2, "the robots to sign off");
+                form.Hide();
+            }
+        });
+
+        [Fact]
+        public void StoppingDuringRegistrationIsLoggedUnderRegistration() => Ui.Run(() =>
+        {
+            using (var standIn = new StandIn())
+            {
+                var form = Ui.Show(new MainForm());
+                var messages = Messages(form);
+                var grid = Grid(form);
+                var info = Row(grid, "Denied");
+                info.RegOpUsername = StandIn.OPERATOR;
+                info.RegOpPassword = "wrong";
+
+                grid.Rows[0].Cells[ON_OFF].Value = true;
+                Ui.WaitFor(() => { lock (messages) return messages.Any(m => m.Contains("Registration Failed on POST")); }, "the refused registration");
+                grid.Rows[0].Cells[ON_OFF].Value = false;
+
+                lock (messages)
+                {
+                    Assert.Contains(messages, m => m.StartsWith("Registration ") && m.Contains("DENIED_RPASERVICEOPERATOR -- Stopped"));
+                }
+                Assert.False(grid.Rows[0].ReadOnly);
+                Assert.Empty(standIn.Requests("rpaservice/heartbeat"));
+                form.Hide();
+            }
+        });
+
+        [Fact]
+        public void EndpointsAreRetrievedOnceOrFallBackToTheConfiguredPaths() => Ui.Run(() =>
+        {
+            foreach (bool endpointDetails in new[] { true, false })
+            {
+                using (var standIn = new StandIn(endpointDetails))
+                {
+                    var form = Ui.Show(new MainForm());
+                    var grid = Grid(form);
+                    Row(grid, "Ends", robotCount: 2);
+                    grid.Rows[0].Cells[ON_OFF].Value = true;
+                    Ui.WaitFor(() => standIn.Requests("heartbeat ENDS00").Any() && standIn.Requests("heartbeat ENDS01").Any(), "both robots' heartbeats");
+                    grid.Rows[0].Cells[ON_OFF].Value = false;
+                    Ui.WaitFor(() => standIn.Requests("signoff ENDS").Count == 2, "the robots to sign off");
+
+                    if (endpointDetails)
+                    {
+                        Assert.Single(standIn.Requests("RM/details"));
+                        Assert.Equal(2, standIn.Requests("POST PRRestService/robotics/v1/register operator").Count);
+                    }
+                    else
+                    {
+                        Assert.Equal(3, standIn.Requests("RM/details").Count);
+                        Assert.Equal(2, standIn.Requests("POST api/v1/cases operator", "Torrovio-Robot-Register").Count);
+                        Assert.Single(standIn.Requests("POST PRRestService/robotics/v1/rpaservice/register operator"));
+                    }
+                    form.Hide();
+                }
+            }
+        });
+
+        [Fact]
+        public void KerberosModeUsesTheSsoRoutesAndNamesTheOperatorWithoutAPassword() => Ui.Run(() =>
+        {
+            using (var standIn = new StandIn())
+            {
+                var form = Ui.Show(new MainForm());
+                Ui.Find<RadioButton>(form, "radioKerberos").Checked = true;
+                var grid = Grid(form);
+                Row(grid, "Sso");
+                grid.Rows[0].Cells[ON_OFF].Value = true;
+                Ui.WaitFor(() => standIn.Requests("heartbeat SSO00 [kerberos]").Any(), "the robot's heartbeat");
+                grid.Rows[0].Cells[ON_OFF].Value = false;
+                Ui.WaitFor(() => standIn.Requests("signoff SSO00").Any(), "the robot to sign off");
+
+                Assert.Single(standIn.Requests("GET api/roboticsSSO/v1/RM/details operator [kerberos]"));
+                Assert.Single(standIn.Requests("POST PRRestService/roboticsSSO/v1/rpaservice/register operator [kerberos]"));
+                Assert.NotEmpty(standIn.Requests("POST PRRestService/roboticsSSO/v1/rpaservice/heartbeat SSO_RPASERVICEOPERATOR [kerberos]"));
+                Assert.Single(standIn.Requests("POST PRRestService/roboticsSSO/v1/register  [kerberos]", "SSO00"));
+                Assert.DoesNotContain(standIn.Server.Requests, r => !r.Contains("[kerberos]"));
+                form.Hide();
+            }
+        });
+    }
+}

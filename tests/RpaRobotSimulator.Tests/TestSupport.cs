@@ -1,0 +1,233 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Collections.Concurrent;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace RpaRobotSimulator.Tests
+{
+    /// <summary>
+    /// The server stand-in on a free loopback port, with the simulator's settings pointed at it.
+    /// </summary>
+    public sealed class StandIn : IDisposable
+    {
+        public const string OPERATOR = "operator";
+        public const string PASSWORD = "password";
+
+        public StandIn(bool endpointDetails = true, int heartbeatSeconds = 1)
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+
+            Server = new TorrovioServer.TorrovioServer(port, new Dictionary<string, string> { { OPERATOR, PASSWORD } }, heartbeatSeconds, 1, endpointDetails);
+            Server.Start();
+
+            Settings.RobotManagerUrl = $"http://127.0.0.1:{port}/";
+            Settings.RobotManagerUrlRpaService = string.Empty;
+            Settings.RobotUsername = Settings.QueueUsername = OPERATOR;
+            Settings.RobotPassword = Settings.QueuePassword = PASSWORD;
+            Settings.AuthenticationMode = ServerAuthMode.Basic;
+            Settings.EndpointVersionRegistration = Settings.EndpointVersionHeartbeat = "1";
+            Settings.EndpointVersionSignoff = Settings.EndpointVersionProfile = "1";
+            Settings.IsSynchronous = true;
+            Settings.SetEndpoints();
+        }
+
+        public TorrovioServer.TorrovioServer Server { get; }
+
+        /// <summary>
+        /// Requests whose line contains every one of the given parts.
+        /// </summary>
+        public List<string> Requests(params string[] parts)
+        {
+            return Server.Requests.Where(r => parts.All(r.Contains)).ToList();
+        }
+
+        public void Dispose()
+        {
+            Server.Dispose();
+        }
+    }
+
+    /// <summary>
+    /// Drives forms on the test thread: waits while pumping their messages, finds controls, and
+    /// answers message boxes.
+    /// </summary>
+    public static class Ui
+    {
+        private static readonly BlockingCollection<Action> sWork = new BlockingCollection<Action>();
+        private static Thread sThread;
+
+        /// <summary>
+        /// Runs a test body on the one thread that owns every form of the tests, and keeps that
+        /// thread pumping messages between tests.
+        /// </summary>
+        public static void Run(Action body)
+        {
+            lock (sWork)
+            {
+                if (sThread == null)
+                {
+                    sThread = new Thread(() =>
+                    {
+                        while (true)
+                        {
+                            if (sWork.TryTake(out Action work, 20))
+                            {
+                                work();
+                            }
+                            Application.DoEvents();
+                        }
+                    }) { IsBackground = true };
+                    sThread.SetApartmentState(ApartmentState.STA);
+                    sThread.Start();
+                }
+            }
+
+            Exception error = null;
+            using (var done = new ManualResetEventSlim())
+            {
+                sWork.Add(() =>
+                {
+                    try { body(); }
+                    catch (Exception ex) { error = ex; }
+                    finally { done.Set(); }
+                });
+                done.Wait();
+            }
+            if (error != null)
+            {
+                ExceptionDispatchInfo.Capture(error).Throw();
+            }
+        }
+
+        public static void WaitFor(Func<bool> condition, string what, int seconds = 40)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!condition())
+            {
+                Assert.True(watch.Elapsed.TotalSeconds < seconds, "Timed out waiting for " + what);
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
+
+        public static void Pump(int milliseconds)
+        {
+            var watch = Stopwatch.StartNew();
+            while (watch.ElapsedMilliseconds < milliseconds)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
+
+        public static T Find<T>(Control root, string name) where T : Control
+        {
+            return (T)root.Controls.Find(name, true).Single();
+        }
+
+        /// <summary>
+        /// Clicks a button as a person would: its tab is brought to the front first.
+        /// </summary>
+        public static void Click(Control root, string name)
+        {
+            var button = Find<Button>(root, name);
+            for (Control parent = button.Parent; parent != null; parent = parent.Parent)
+            {
+                if (parent is TabPage page)
+                {
+                    ((TabControl)page.Parent).SelectedTab = page;
+                }
+            }
+            Pump(100);
+            button.PerformClick();
+        }
+
+        public static T Field<T>(object target, string name)
+        {
+            return (T)target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
+        }
+
+        public static object Call(object target, string method, params object[] args)
+        {
+            return target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args);
+        }
+
+        public static T Show<T>(T form) where T : Form
+        {
+            form.Show();
+            Pump(200);
+            return form;
+        }
+    }
+
+    /// <summary>
+    /// While alive, answers every message box that opens with the given button and keeps its text.
+    /// </summary>
+    public sealed class MessageBoxAnswer : IDisposable
+    {
+        private readonly System.Windows.Forms.Timer mTimer = new System.Windows.Forms.Timer { Interval = 50 };
+        private readonly HashSet<Form> mAnswered = new HashSet<Form>();
+
+        public MessageBoxAnswer(string button = "OK")
+        {
+            mTimer.Tick += (sender, e) =>
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm" && f.Visible).ToList())
+                {
+                    if (mAnswered.Add(box))
+                    {
+                        Texts.Add(Ui.Field<string>(box, "msgbox_text"));
+                        Ui.Field<Button[]>(box, "buttons").First(b => b != null && b.Text.Replace("&", "") == button).PerformClick();
+                    }
+                }
+            };
+            mTimer.Start();
+        }
+
+        public List<string> Texts { get; } = new List<string>();
+
+        public void Dispose()
+        {
+            mTimer.Dispose();
+        }
+    }
+
+    /// <summary>
+    /// While alive, answers every file dialog that opens with the given path.
+    /// </summary>
+    public sealed class FileDialogAnswer : IDisposable
+    {
+        private readonly System.Windows.Forms.Timer mTimer = new System.Windows.Forms.Timer { Interval = 100 };
+
+        public FileDialogAnswer(string path)
+        {
+            mTimer.Tick += (sender, e) =>
+            {
+                foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "DialogForm" && f.Visible).ToList())
+                {
+                    dialog.Controls.OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+                    dialog.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == "Open" || b.Text.Replace("&", "") == "Save").PerformClick();
+                }
+            };
+            mTimer.Start();
+        }
+
+        public void Dispose()
+        {
+            mTimer.Dispose();
+        }
+    }
+}
