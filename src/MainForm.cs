@@ -61,6 +61,9 @@ namespace RpaRobotSimulator {
 			UpdateAllRobotsCount();
 			UpdateAllRPAServiceCount();
 			LoadSettings();
+			// Mono answers InvokeRequired from the control's own handle, and robots log from their threads
+			// while the log's tab may never have been shown, so the log's handle is made now.
+			IntPtr logHandle = rtbRobotMessages.Handle;
 		}
 
 		private void SaveSettings()
@@ -271,12 +274,20 @@ namespace RpaRobotSimulator {
 				rtbRobotMessages.SelectionStart = rtbRobotMessages.TextLength;
 			}
 
-			//Set text attributes
-			rtbRobotMessages.Font = new System.Drawing.Font("Arial", 8.0f, System.Drawing.FontStyle.Regular);
+			//Set text attributes; the font is set only when it differs, as Mono formats the whole log again on each set
+			System.Drawing.Font logFont = new System.Drawing.Font("Arial", 8.0f, System.Drawing.FontStyle.Regular);
+			if (!logFont.Equals(rtbRobotMessages.Font)) {
+				rtbRobotMessages.Font = logFont;
+			}
 			rtbRobotMessages.SelectionColor = System.Drawing.Color.Black;
 
-			//Finally set text
-			rtbRobotMessages.SelectedRtf = @"{\rtf1\ansi " + msg + @"}";
+			//Finally set text. Mono keeps a closing \line inside the line it ends, and the log would grow as one
+			//ever longer and slower line, so that line break is added as text.
+			bool endsLine = msg.EndsWith(@"\line");
+			rtbRobotMessages.SelectedRtf = @"{\rtf1\ansi " + (endsLine ? msg.Substring(0, msg.Length - 5) : msg) + @"}";
+			if (endsLine) {
+				rtbRobotMessages.AppendText("\n");
+			}
 
 			//Reset prev scroll if not auto scrolling
 			if (cbLogAutoScroll.Checked) {

@@ -54,9 +54,11 @@ namespace RpaRobotSimulator
         }
 
         #region Properties
-        public static string SimDataFilePath => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, SIM_FILE_NAME);
+        public static string SimDataFilePath => Path.Combine(ProgramFolder, SIM_FILE_NAME);
 
-        private static string SettingsFilePath => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, SETTINGS_FILE_NAME);
+        private static string SettingsFilePath => Path.Combine(ProgramFolder, SETTINGS_FILE_NAME);
+
+        private static string ProgramFolder => Path.GetDirectoryName(typeof(Settings).Assembly.Location);
 
         public static string RobotManagerUrl { get; set; }
         public static string RobotManagerUrlRpaService { get; set; }

@@ -156,7 +156,7 @@ namespace TorrovioServer
                 {
                     return;
                 }
-                ThreadPool.QueueUserWorkItem(_ => Handle(context));
+                new Thread(() => Handle(context)) { IsBackground = true }.Start();
             }
         }
 

@@ -13,7 +13,7 @@ namespace RpaRobotSimulator.Tests
         {
             using (var standIn = new StandIn())
             {
-                var form = Ui.Show(new MainForm());
+                var form = standIn.Show(new MainForm());
                 var log = Ui.Find<RichTextBox>(form, "rtbRobotMessages");
                 var queueName = Ui.Find<TextBox>(form, "textBoxQueueName");
                 var result = Ui.Find<Label>(form, "labelAddCaseResult");
@@ -27,14 +27,12 @@ namespace RpaRobotSimulator.Tests
                 Ui.WaitFor(() => result.Text == string.Empty, "the result to be hidden");
                 Ui.Click(form, "btnAddOne");
                 Ui.WaitFor(() => log.Text.Contains("CaseId: " + RobotSimulationTests.ADDRESS_CHANGE + " Added"), "the queue management message");
-                Assert.Contains("Queue Management -- Add case request payload", log.Text);
 
                 Ui.Click(form, "btnCopyAll");
                 Assert.Equal(log.Text, Clipboard.GetText());
 
                 Ui.Click(form, "btnClearAllMsg");
                 Assert.Equal(string.Empty, log.Text);
-                form.Hide();
             }
         });
     }

@@ -14,7 +14,7 @@ namespace RpaRobotSimulator.Tests
     {
         private static T[] Items<T>(MainForm form, string grid)
         {
-            return Ui.Find<DataGridView>(form, grid).Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => (T)r.DataBoundItem).ToArray();
+            return Ui.Front<DataGridView>(form, grid).Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => (T)r.DataBoundItem).ToArray();
         }
 
         private static void Click(MainForm form, string menuItem)
@@ -31,7 +31,7 @@ namespace RpaRobotSimulator.Tests
                 File.Delete(Settings.SimDataFilePath);
                 try
                 {
-                    var form = Ui.Show(new MainForm());
+                    var form = standIn.Show(new MainForm());
                     Items<RobotSimulationInfo>(form, "dataGridViewSimulationDetail")[0].RobotNamePrefix = "Saved";
                     var service = Items<RPAServiceInfo>(form, "dataGridViewRPA")[0];
                     service.RPAServiceName = "SVC";
@@ -44,7 +44,6 @@ namespace RpaRobotSimulator.Tests
                     Items<QueueManagementInfo>(form, "dataGridViewQueueManagement")[0].QueueName = "SavedQueue";
 
                     Click(form, "tsmiSave");
-                    form.Hide();
 
                     var json = JObject.Parse(File.ReadAllText(Settings.SimDataFilePath));
                     var savedService = (JObject)json["RobotService"][0];
@@ -58,12 +57,11 @@ namespace RpaRobotSimulator.Tests
                     }
                     Assert.Equal("SavedQueue", (string)json["QueueManagement"][0]["QueueName"]);
 
-                    var next = Ui.Show(new MainForm());
+                    var next = standIn.Show(new MainForm());
                     var loadedService = Items<RPAServiceInfo>(next, "dataGridViewRPA")[0];
                     Assert.Equal("Saved", Items<RobotSimulationInfo>(next, "dataGridViewSimulationDetail")[0].RobotNamePrefix);
                     Assert.Equal(new object[] { "SVC", "reg", 45, false, next }, new object[] { loadedService.RPAServiceName, loadedService.RegOpUsername, loadedService.HeartbeatInterval, loadedService.ApplicationStatus, loadedService.Parent });
                     Assert.Equal("SavedQueue", Items<QueueManagementInfo>(next, "dataGridViewQueueManagement")[0].QueueName);
-                    next.Hide();
                 }
                 finally
                 {
@@ -80,7 +78,7 @@ namespace RpaRobotSimulator.Tests
                 string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".sim");
                 try
                 {
-                    var form = Ui.Show(new MainForm());
+                    var form = standIn.Show(new MainForm());
                     Items<RobotSimulationInfo>(form, "dataGridViewSimulationDetail")[0].RobotNamePrefix = "Mine";
                     using (new FileDialogAnswer(path))
                     {
@@ -102,7 +100,6 @@ namespace RpaRobotSimulator.Tests
                     }
                     Assert.Equal("Mine", Items<RobotSimulationInfo>(form, "dataGridViewSimulationDetail")[0].RobotNamePrefix);
                     Assert.Equal(5, Items<QueueManagementInfo>(form, "dataGridViewQueueManagement").Length);
-                    form.Hide();
                 }
                 finally
                 {
@@ -119,7 +116,7 @@ namespace RpaRobotSimulator.Tests
                 File.Delete(Settings.SimDataFilePath);
                 try
                 {
-                    var form = Ui.Show(new MainForm());
+                    var form = standIn.Show(new MainForm());
                     // The program ends the process once the window has closed; that last step is
                     // taken out so that the tests go on.
                     form.FormClosed -= (FormClosedEventHandler)Delegate.CreateDelegate(typeof(FormClosedEventHandler), form, "MainForm_FormClosed");

@@ -22,8 +22,8 @@ namespace RpaRobotSimulator.Tests
         {
             using (var standIn = new StandIn())
             {
-                var form = Ui.Show(new MainForm());
-                var grid = Ui.Find<DataGridView>(form, "dataGridViewQueueManagement");
+                var form = standIn.Show(new MainForm());
+                var grid = Ui.Front<DataGridView>(form, "dataGridViewQueueManagement");
                 var info = (QueueManagementInfo)grid.Rows[0].DataBoundItem;
                 info.DesiredCaseCountMin = 2;
                 info.DesiredCaseCountMax = 4;
@@ -44,7 +44,6 @@ namespace RpaRobotSimulator.Tests
                 Assert.Equal(7, standIn.Requests("POST api/v1/cases operator").Count);
                 Assert.Equal(1, standIn.Server.OpenAssignments("AddressChange"));
                 Assert.All(standIn.Requests("POST api/v1/cases operator"), r => Assert.Contains(RobotSimulationTests.ADDRESS_CHANGE, r));
-                form.Hide();
             }
         });
 
@@ -54,7 +53,7 @@ namespace RpaRobotSimulator.Tests
             using (var standIn = new StandIn())
             using (var answer = new MessageBoxAnswer())
             {
-                var form = Ui.Show(new MainForm());
+                var form = standIn.Show(new MainForm());
                 var caseType = Ui.Find<TextBox>(form, "textBoxQueueName");
                 var result = Ui.Find<Label>(form, "labelAddCaseResult");
 
@@ -75,7 +74,6 @@ namespace RpaRobotSimulator.Tests
                 Assert.Equal(new[] { "Queue Name Cannot Be Empty" }, answer.Texts);
                 Assert.Equal(7, standIn.Requests("POST api/v1/cases").Count);
                 Ui.WaitFor(() => result.Text == string.Empty, "the result to be hidden");
-                form.Hide();
             }
         });
     }

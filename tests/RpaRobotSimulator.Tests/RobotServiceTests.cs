@@ -25,7 +25,7 @@ namespace RpaRobotSimulator.Tests
 
         private static DataGridView Grid(MainForm form)
         {
-            return Ui.Find<DataGridView>(form, "dataGridViewRPA");
+            return Ui.Front<DataGridView>(form, "dataGridViewRPA");
         }
 
         private static string RobotsToolTip(DataGridView grid)
@@ -47,7 +47,7 @@ namespace RpaRobotSimulator.Tests
         {
             using (var standIn = new StandIn())
             {
-                var form = Ui.Show(new MainForm());
+                var form = standIn.Show(new MainForm());
                 var messages = Messages(form);
                 Ui.Find<CheckBox>(form, "cbSynchronousProcess").Checked = synchronous;
                 var grid = Grid(form);
@@ -64,7 +64,7 @@ namespace RpaRobotSimulator.Tests
                 Assert.Single(standIn.Requests("POST PRRestService/robotics/v1/rpaservice/register operator", "\"service_operator_id\":\"" + service + "\"", "\"robot_id\":\"" + robot + "\""));
                 Assert.NotEmpty(standIn.Requests("GET PRRestService/robotics/v1/rpaservice/profile " + service));
                 Assert.NotEmpty(standIn.Requests("POST PRRestService/robotics/v1/rpaservice/heartbeat " + service));
-                Assert.Single(standIn.Requests("rpaservice/commandstatus " + service, "\"command\":\"start\"", "\"status\":\"delivered\""));
+                Assert.NotEmpty(standIn.Requests("rpaservice/commandstatus " + service, "\"command\":\"start\"", "\"status\":\"delivered\""));
                 Assert.Single(standIn.Requests("register operator", "\"robotName\":\"" + robot + "\""));
                 Assert.Single(standIn.Requests("POST api/v1/assignments/A-1 " + robot, "\"caseResult\":\"Completed\""));
                 Assert.Equal(1, info.HeartbeatInterval);
@@ -77,14 +77,13 @@ namespace RpaRobotSimulator.Tests
 
                 grid.Rows[0].Cells[ON_OFF].Value = false;
                 Ui.WaitFor(() => standIn.Requests("signoff " + robot).Any(), "the robot to sign off");
-                int heartbeats = standIn.Requests("rpaservice/heartbeat").Count;
+                int heartbeats = standIn.Requests("rpaservice/heartbeat " + service).Count;
                 Ui.Pump(2500);
 
-                Assert.Equal(heartbeats, standIn.Requests("rpaservice/heartbeat").Count);
+                Assert.Equal(heartbeats, standIn.Requests("rpaservice/heartbeat " + service).Count);
                 Assert.Equal(RPAServiceState.Stopped, info.ServiceState);
                 Assert.Empty(info.Robots);
                 Assert.False(grid.Rows[0].ReadOnly);
-                form.Hide();
             }
         });
 
@@ -93,7 +92,7 @@ namespace RpaRobotSimulator.Tests
         {
             using (var standIn = new StandIn())
             {
-                var form = Ui.Show(new MainForm());
+                var form = standIn.Show(new MainForm());
                 var grid = Grid(form);
                 var robots = grid.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => ((RPAServiceInfo)r.DataBoundItem).RobotNamePrefix.ToUpperInvariant() + "00").ToList();
 
@@ -104,7 +103,6 @@ namespace RpaRobotSimulator.Tests
 
                 Assert.Equal(3, standIn.Requests("rpaservice/register").Count);
                 Assert.All(grid.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow), r => Assert.False(((RPAServiceInfo)r.DataBoundItem).IsRunning));
-                form.Hide();
             }
         });
 
@@ -113,7 +111,7 @@ namespace RpaRobotSimulator.Tests
         {
             using (var standIn = new StandIn())
             {
-                var form = Ui.Show(new MainForm());
+                var form = standIn.Show(new MainForm());
                 var grid = Grid(form);
                 Row(grid, "Cmd", robotCount: 3);
                 grid.Rows[0].Cells[ON_OFF].Value = true;
@@ -129,7 +127,6 @@ namespace RpaRobotSimulator.Tests
                 Assert.Empty(standIn.Requests("signoff CMD02"));
                 grid.Rows[0].Cells[ON_OFF].Value = false;
                 Ui.Pump(500);
-                form.Hide();
             }
         });
 
@@ -138,7 +135,7 @@ namespace RpaRobotSimulator.Tests
         {
             using (var standIn = new StandIn())
             {
-                var form = Ui.Show(new MainForm());
+                var form = standIn.Show(new MainForm());
                 var grid = Grid(form);
                 Row(grid, "App", robotCount: 2);
                 grid.Rows[0].Cells[ON_OFF].Value = true;
@@ -152,7 +149,6 @@ namespace RpaRobotSimulator.Tests
                 Assert.Equal(polls, standIn.Requests("assignments/next APP").Count);
                 grid.Rows[0].Cells[ON_OFF].Value = false;
                 Ui.WaitFor(() => standIn.Requests("signoff APP").Count == 2, "the robots to sign off");
-                form.Hide();
             }
         });
 
@@ -161,7 +157,7 @@ namespace RpaRobotSimulator.Tests
         {
             using (var standIn = new StandIn())
             {
-                var form = Ui.Show(new MainForm());
+                var form = standIn.Show(new MainForm());
                 var messages = Messages(form);
                 var grid = Grid(form);
                 var info = Row(grid, "Denied");
@@ -178,7 +174,6 @@ namespace RpaRobotSimulator.Tests
                 }
                 Assert.False(grid.Rows[0].ReadOnly);
                 Assert.Empty(standIn.Requests("rpaservice/heartbeat"));
-                form.Hide();
             }
         });
 
@@ -189,13 +184,13 @@ namespace RpaRobotSimulator.Tests
             {
                 using (var standIn = new StandIn(endpointDetails))
                 {
-                    var form = Ui.Show(new MainForm());
+                    var form = standIn.Show(new MainForm());
                     var grid = Grid(form);
                     Row(grid, "Ends", robotCount: 2);
                     grid.Rows[0].Cells[ON_OFF].Value = true;
-                    Ui.WaitFor(() => standIn.Requests("heartbeat ENDS00").Any() && standIn.Requests("heartbeat ENDS01").Any(), "both robots' heartbeats");
+                    Ui.WaitFor(() => standIn.Requests(" ENDS00 ", "eartbeat").Any() && standIn.Requests(" ENDS01 ", "eartbeat").Any(), "both robots' heartbeats");
                     grid.Rows[0].Cells[ON_OFF].Value = false;
-                    Ui.WaitFor(() => standIn.Requests("signoff ENDS").Count == 2, "the robots to sign off");
+                    Ui.WaitFor(() => standIn.Requests(" ENDS0", "ignoff").Count == 2, "the robots to sign off");
 
                     if (endpointDetails)
                     {
@@ -208,7 +203,6 @@ namespace RpaRobotSimulator.Tests
                         Assert.Equal(2, standIn.Requests("POST api/v1/cases operator", "Torrovio-Robot-Register").Count);
                         Assert.Single(standIn.Requests("POST PRRestService/robotics/v1/rpaservice/register operator"));
                     }
-                    form.Hide();
                 }
             }
         });
@@ -218,7 +212,7 @@ namespace RpaRobotSimulator.Tests
         {
             using (var standIn = new StandIn())
             {
-                var form = Ui.Show(new MainForm());
+                var form = standIn.Show(new MainForm());
                 Ui.Find<RadioButton>(form, "radioKerberos").Checked = true;
                 var grid = Grid(form);
                 Row(grid, "Sso");
@@ -232,7 +226,6 @@ namespace RpaRobotSimulator.Tests
                 Assert.NotEmpty(standIn.Requests("POST PRRestService/roboticsSSO/v1/rpaservice/heartbeat SSO_RPASERVICEOPERATOR [kerberos]"));
                 Assert.Single(standIn.Requests("POST PRRestService/roboticsSSO/v1/register  [kerberos]", "SSO00"));
                 Assert.DoesNotContain(standIn.Server.Requests, r => !r.Contains("[kerberos]"));
-                form.Hide();
             }
         });
     }

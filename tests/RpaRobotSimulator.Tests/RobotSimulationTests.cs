@@ -26,7 +26,7 @@ namespace RpaRobotSimulator.Tests
 
         private static DataGridView Grid(MainForm form)
         {
-            return Ui.Find<DataGridView>(form, "dataGridViewSimulationDetail");
+            return Ui.Front<DataGridView>(form, "dataGridViewSimulationDetail");
         }
 
         [Fact]
@@ -34,7 +34,7 @@ namespace RpaRobotSimulator.Tests
         {
             using (var standIn = new StandIn())
             {
-                var form = Ui.Show(new MainForm());
+                var form = standIn.Show(new MainForm());
                 var grid = Grid(form);
                 Row(grid, 0, "Ok", failurePercentage: 0);
                 Row(grid, 1, "Bad", failurePercentage: 100);
@@ -60,7 +60,6 @@ namespace RpaRobotSimulator.Tests
                 Assert.Single(standIn.Requests("POST api/v1/assignments/A-1 Ok00", "\"caseResult\":\"Completed\""));
                 Assert.Single(standIn.Requests("POST api/v1/assignments/A-2 Bad00"));
                 Assert.Empty(standIn.Requests("POST api/v1/assignments/A-2 Bad00", "\"caseResult\":\"Completed\""));
-                form.Hide();
             }
         });
 
@@ -69,7 +68,7 @@ namespace RpaRobotSimulator.Tests
         {
             using (var standIn = new StandIn())
             {
-                var form = Ui.Show(new MainForm());
+                var form = standIn.Show(new MainForm());
                 var grid = Grid(form);
                 Row(grid, 2, string.Empty);
 
@@ -82,7 +81,6 @@ namespace RpaRobotSimulator.Tests
 
                 Assert.Equal(3, standIn.Requests("Torrovio-Robot-Register").Count);
                 Assert.False(((RobotSimulationInfo)grid.Rows[2].DataBoundItem).IsRunning);
-                form.Hide();
             }
         });
 
@@ -92,16 +90,16 @@ namespace RpaRobotSimulator.Tests
             using (var standIn = new StandIn())
             using (var answer = new MessageBoxAnswer())
             {
-                var form = Ui.Show(new MainForm());
+                var form = standIn.Show(new MainForm());
                 var grid = Grid(form);
                 var info = Row(grid, 0, string.Empty);
                 grid.Rows[0].Cells[ON_OFF].Value = true;
 
-                var queueGrid = Ui.Find<DataGridView>(form, "dataGridViewQueueManagement");
+                var queueGrid = Ui.Front<DataGridView>(form, "dataGridViewQueueManagement");
                 ((QueueManagementInfo)queueGrid.Rows[1].DataBoundItem).QueueName = " ";
                 queueGrid.Rows[1].Cells["isRunningDataGridViewCheckBoxColumnQueueMng"].Value = true;
 
-                var serviceGrid = Ui.Find<DataGridView>(form, "dataGridViewRPA");
+                var serviceGrid = Ui.Front<DataGridView>(form, "dataGridViewRPA");
                 ((RPAServiceInfo)serviceGrid.Rows[2].DataBoundItem).WorkBasket = string.Empty;
                 serviceGrid.Rows[2].Cells["colOnOff"].Value = true;
                 Ui.Pump(500);
@@ -114,7 +112,6 @@ namespace RpaRobotSimulator.Tests
                 }, answer.Texts);
                 Assert.False(info.IsRunning);
                 Assert.Empty(standIn.Server.Requests);
-                form.Hide();
             }
         });
 
@@ -123,7 +120,7 @@ namespace RpaRobotSimulator.Tests
         {
             using (var standIn = new StandIn())
             {
-                var form = Ui.Show(new MainForm());
+                var form = standIn.Show(new MainForm());
                 var grid = Grid(form);
                 Row(grid, 0, "App", robotCount: 3);
                 grid.Rows[0].Cells[ON_OFF].Value = true;
@@ -138,7 +135,6 @@ namespace RpaRobotSimulator.Tests
                 Assert.NotEmpty(standIn.Requests("heartbeat App02", "\"applicationStatus\":false"));
                 grid.Rows[0].Cells[ON_OFF].Value = false;
                 Ui.WaitFor(() => standIn.Requests("signoff App").Count == 3, "the robots to sign off");
-                form.Hide();
             }
         });
 
@@ -147,7 +143,7 @@ namespace RpaRobotSimulator.Tests
         {
             using (var standIn = new StandIn())
             {
-                var form = Ui.Show(new MainForm());
+                var form = standIn.Show(new MainForm());
                 var grid = Grid(form);
                 var info = Row(grid, 0, "Cmd", robotCount: 4);
                 info.SwitchingTime = 1;
@@ -173,7 +169,6 @@ namespace RpaRobotSimulator.Tests
 
                 grid.Rows[0].Cells[ON_OFF].Value = false;
                 Ui.WaitFor(() => standIn.Requests("signoff Cmd02").Any() && standIn.Requests("signoff Cmd03").Count == 2, "the others to sign off");
-                form.Hide();
             }
         });
 
@@ -183,7 +178,7 @@ namespace RpaRobotSimulator.Tests
             using (var standIn = new StandIn())
             {
                 var messages = new List<string>();
-                var form = Ui.Show(new MainForm());
+                var form = standIn.Show(new MainForm());
                 form.RobotSimulator.MessageGenerated += (message, type) => { lock (messages) messages.Add(type + " " + message); };
                 Ui.Find<TextBox>(form, "textBoxRobotPassword").Text = "wrong";
                 var grid = Grid(form);
@@ -198,7 +193,6 @@ namespace RpaRobotSimulator.Tests
                 lock (messages) failure = messages.First(m => m.StartsWith("GetEndpoints") && m.Contains("FAILED"));
                 Assert.Contains("Unknown operator or wrong password", failure);
                 Assert.DoesNotContain("System.Net.Http", failure);
-                form.Hide();
             }
         });
     }

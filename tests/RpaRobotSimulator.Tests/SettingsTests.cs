@@ -10,7 +10,7 @@ namespace RpaRobotSimulator.Tests
     /// </summary>
     public class SettingsTests
     {
-        private static readonly string SettingsFilePath = Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "settings.json");
+        private static readonly string SettingsFilePath = Path.Combine(Path.GetDirectoryName(typeof(Settings).Assembly.Location), "settings.json");
 
         [Fact]
         public void EndpointPathsFollowTheVersionsAndTheAuthenticationMode()
@@ -49,7 +49,7 @@ namespace RpaRobotSimulator.Tests
                 using (var standIn = new StandIn())
                 using (var answer = new MessageBoxAnswer())
                 {
-                    var form = Ui.Show(new MainForm());
+                    var form = standIn.Show(new MainForm());
                     Ui.Find<TextBox>(form, "textBoxUrlRpaService").Text = "http://127.0.0.1:9/rpa";
                     Ui.Find<TextBox>(form, "textBoxQueueUsername").Text = "queue";
                     Ui.Find<RadioButton>(form, "rbHeartbeatV5").Checked = true;
@@ -58,17 +58,15 @@ namespace RpaRobotSimulator.Tests
                     Ui.Find<RadioButton>(form, "radioKerberos").Checked = true;
                     Ui.Click(form, "btnSaveSettings");
                     Ui.WaitFor(() => answer.Texts.Contains("Settings saved successfully."), "the saved message");
-                    form.Hide();
 
                     typeof(Settings).TypeInitializer.Invoke(null, null);
-                    var next = Ui.Show(new MainForm());
+                    var next = standIn.Show(new MainForm());
                     Assert.Equal(Settings.RobotManagerUrl, Ui.Find<TextBox>(next, "textBoxUrl").Text);
                     Assert.Equal("http://127.0.0.1:9/rpa", Ui.Find<TextBox>(next, "textBoxUrlRpaService").Text);
                     Assert.Equal("queue", Ui.Find<TextBox>(next, "textBoxQueueUsername").Text);
                     Assert.True(new[] { "rbRegistrationV1", "rbHeartbeatV5", "rbSignoffV1", "rbProfileV6", "radioKerberos" }.All(r => Ui.Find<RadioButton>(next, r).Checked));
                     Assert.Equal("PRRestService/roboticsSSO/v1/heartbeat", Settings.EndpointHeartbeat);
                     Assert.Equal("api/v1/cases", Settings.EndpointSignoff);
-                    next.Hide();
                 }
             }
             finally
@@ -82,12 +80,12 @@ namespace RpaRobotSimulator.Tests
         {
             using (var standIn = new StandIn(endpointDetails: false))
             {
-                var form = Ui.Show(new MainForm());
+                var form = standIn.Show(new MainForm());
                 foreach (string choice in new[] { "rbRegistrationV5", "rbHeartbeatV5", "rbSignoffV5", "rbProfileV6" })
                 {
                     Ui.Find<RadioButton>(form, choice).Checked = true;
                 }
-                var grid = Ui.Find<DataGridView>(form, "dataGridViewSimulationDetail");
+                var grid = Ui.Front<DataGridView>(form, "dataGridViewSimulationDetail");
                 RobotSimulationTests.Row(grid, 0, "Five");
                 grid.Rows[0].Cells["isRunningDataGridViewCheckBoxColumn"].Value = true;
                 Ui.WaitFor(() => standIn.Requests("heartbeat Five00").Any(), "the robot's heartbeat");
@@ -99,7 +97,6 @@ namespace RpaRobotSimulator.Tests
                 Assert.NotEmpty(standIn.Requests("POST PRRestService/robotics/v1/heartbeat Five00"));
                 Assert.NotEmpty(standIn.Requests("POST PRRestService/robotics/v1/signoff Five00"));
                 Assert.Empty(standIn.Requests("api/v1/cases Five00"));
-                form.Hide();
             }
         });
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.Linq;
 using System.Net;
@@ -44,7 +45,18 @@ namespace RpaRobotSimulator.Tests
             Settings.SetEndpoints();
         }
 
+        private readonly List<BaseForm> mForms = new List<BaseForm>();
+
         public TorrovioServer.TorrovioServer Server { get; }
+
+        /// <summary>
+        /// Shows a window of the simulator; whatever it still runs is stopped before the stand-in.
+        /// </summary>
+        public T Show<T>(T form) where T : BaseForm
+        {
+            mForms.Add(form);
+            return Ui.Show(form);
+        }
 
         /// <summary>
         /// Requests whose line contains every one of the given parts.
@@ -56,6 +68,21 @@ namespace RpaRobotSimulator.Tests
 
         public void Dispose()
         {
+            foreach (var form in mForms)
+            {
+                form.RobotSimulator?.Shutdown();
+                if (form.RobotSimulator != null)
+                {
+                    Ui.Field<RobotSession>(form.RobotSimulator, "mRPARuntimeSession").StopLoopThroughRobots();
+                }
+                form.QueueManager.Stop();
+                form.RpaServiceSimulator?.StopSimulations(Ui.Field<BindingList<RPAServiceInfo>>(form, "mRpaServiceSimList").ToArray());
+                if (!form.IsDisposed)
+                {
+                    form.Hide();
+                }
+            }
+            Ui.Pump(mForms.Count > 0 ? 1500 : 0);
             Server.Dispose();
         }
     }
@@ -139,12 +166,12 @@ namespace RpaRobotSimulator.Tests
         }
 
         /// <summary>
-        /// Clicks a button as a person would: its tab is brought to the front first.
+        /// Finds a control and brings its tab to the front, as a person would before using it.
         /// </summary>
-        public static void Click(Control root, string name)
+        public static T Front<T>(Control root, string name) where T : Control
         {
-            var button = Find<Button>(root, name);
-            for (Control parent = button.Parent; parent != null; parent = parent.Parent)
+            var control = Find<T>(root, name);
+            for (Control parent = control.Parent; parent != null; parent = parent.Parent)
             {
                 if (parent is TabPage page)
                 {
@@ -152,12 +179,24 @@ namespace RpaRobotSimulator.Tests
                 }
             }
             Pump(100);
-            button.PerformClick();
+            return control;
+        }
+
+        public static void Click(Control root, string name)
+        {
+            Front<Button>(root, name).PerformClick();
         }
 
         public static T Field<T>(object target, string name)
         {
-            return (T)target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
+            for (Type type = target.GetType(); ; type = type.BaseType)
+            {
+                var field = type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
+                if (field != null)
+                {
+                    return (T)field.GetValue(target);
+                }
+            }
         }
 
         public static object Call(object target, string method, params object[] args)
@@ -220,6 +259,33 @@ namespace RpaRobotSimulator.Tests
                 {
                     dialog.Controls.OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
                     dialog.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == "Open" || b.Text.Replace("&", "") == "Save").PerformClick();
+                }
+            };
+            mTimer.Start();
+        }
+
+        public void Dispose()
+        {
+            mTimer.Dispose();
+        }
+    }
+
+    /// <summary>
+    /// While alive, runs the action once on the first visible form of the type that opens.
+    /// </summary>
+    public sealed class WhenShown<T> : IDisposable where T : Form
+    {
+        private readonly System.Windows.Forms.Timer mTimer = new System.Windows.Forms.Timer { Interval = 100 };
+
+        public WhenShown(Action<T> action)
+        {
+            mTimer.Tick += (sender, e) =>
+            {
+                var form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (form != null)
+                {
+                    mTimer.Stop();
+                    action(form);
                 }
             };
             mTimer.Start();
