@@ -316,13 +316,9 @@ namespace RpaRobotSimulator {
 		/// Update the row editability based on a flag, and a list of column to enable editing for.
 		/// </summary>
 		private void UpdateRowEditabilityRobotConfig(System.Windows.Forms.DataGridView control, Boolean enabled, int rowIndex, params int[] columnNumberToEnableEditing) {
-			if (enabled) {
-				control.Rows[rowIndex].ReadOnly = false;
-			} else {
-				control.Rows[rowIndex].ReadOnly = true;
-				for (int i = 0; i < columnNumberToEnableEditing.Length; i++) {
-					control.Rows[rowIndex].Cells[columnNumberToEnableEditing[i]].ReadOnly = false;
-				}
+			// Each cell is set on its own, as Mono keeps every cell of a read-only row read-only.
+			foreach (System.Windows.Forms.DataGridViewCell cell in control.Rows[rowIndex].Cells) {
+				cell.ReadOnly = !enabled && !columnNumberToEnableEditing.Contains(cell.ColumnIndex);
 			}
 		}
 
@@ -658,7 +654,8 @@ namespace RpaRobotSimulator {
 
 		private void dataGridViewRPA_CellContentClick(object sender, System.Windows.Forms.DataGridViewCellEventArgs e)
 		{
-			dataGridViewRPA.CommitEdit(System.Windows.Forms.DataGridViewDataErrorContexts.Commit);
+			// EndEdit rather than CommitEdit: Mono raises CellValueChanged a second time after a CommitEdit here.
+			dataGridViewRPA.EndEdit();
 		}
 
 		private void allOnRPAService_Click(object sender, EventArgs e)

@@ -58,6 +58,8 @@ namespace RpaRobotSimulator.Tests
                 form.QueueManager.AddCaseToQueue(RobotSimulationTests.ADDRESS_CHANGE, 1);
 
                 grid.Rows[0].Cells[ON_OFF].Value = true;
+                Assert.True(grid.Rows[0].Cells["colRobotCount"].ReadOnly);
+                Assert.False(grid.Rows[0].Cells[ON_OFF].ReadOnly);
                 Ui.WaitFor(() => standIn.Server.OpenAssignments("AddressChange") == 0, "the started robot to work the case");
                 Ui.WaitFor(() => RobotsToolTip(grid) == robot + ": Running", "the robot shown running");
 
@@ -83,7 +85,7 @@ namespace RpaRobotSimulator.Tests
                 Assert.Equal(heartbeats, standIn.Requests("rpaservice/heartbeat " + service).Count);
                 Assert.Equal(RPAServiceState.Stopped, info.ServiceState);
                 Assert.Empty(info.Robots);
-                Assert.False(grid.Rows[0].ReadOnly);
+                Assert.False(grid.Rows[0].Cells["colRobotCount"].ReadOnly);
             }
         });
 
@@ -172,7 +174,7 @@ namespace RpaRobotSimulator.Tests
                 {
                     Assert.Contains(messages, m => m.StartsWith("Registration ") && m.Contains("DENIED_RPASERVICEOPERATOR -- Stopped"));
                 }
-                Assert.False(grid.Rows[0].ReadOnly);
+                Assert.False(grid.Rows[0].Cells["colRobotCount"].ReadOnly);
                 Assert.Empty(standIn.Requests("rpaservice/heartbeat"));
             }
         });

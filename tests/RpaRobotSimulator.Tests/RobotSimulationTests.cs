@@ -41,9 +41,12 @@ namespace RpaRobotSimulator.Tests
 
                 form.QueueManager.AddCaseToQueue(ADDRESS_CHANGE, 1);
                 grid.Rows[0].Cells[ON_OFF].Value = true;
+                Assert.True(grid.Rows[0].Cells["robotCountDataGridViewTextBoxColumn"].ReadOnly);
+                Assert.False(grid.Rows[0].Cells[ON_OFF].ReadOnly);
                 Ui.WaitFor(() => standIn.Server.OpenAssignments("AddressChange") == 0, "the case to be worked");
                 grid.Rows[0].Cells[ON_OFF].Value = false;
                 Ui.WaitFor(() => standIn.Requests("signoff Ok00").Any(), "the robot to sign off");
+                Assert.False(grid.Rows[0].Cells["robotCountDataGridViewTextBoxColumn"].ReadOnly);
 
                 form.QueueManager.AddCaseToQueue(ADDRESS_CHANGE, 1);
                 grid.Rows[1].Cells[ON_OFF].Value = true;

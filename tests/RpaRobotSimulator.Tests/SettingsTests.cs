@@ -99,5 +99,24 @@ namespace RpaRobotSimulator.Tests
                 Assert.Empty(standIn.Requests("api/v1/cases Five00"));
             }
         });
+
+        [Fact]
+        public void ProxyDialogWritesTheProxySettings() => Ui.Run(() =>
+        {
+            using (var standIn = new StandIn())
+            {
+                var form = standIn.Show(new MainForm());
+                // Its button is hidden today, so its click handler is called as the button would.
+                Ui.Call(form, "btnProxy_Click", form, System.EventArgs.Empty);
+                var dialog = Application.OpenForms.OfType<NetworkProxyForm>().Single();
+                Ui.Find<TextBox>(dialog, "txtProxyServer").Text = "proxy.local";
+                Ui.Find<TextBox>(dialog, "txtProxyPort").Text = "3128";
+                Ui.Click(dialog, "btnSave");
+
+                Assert.True(dialog.IsDisposed);
+                Assert.Equal(new[] { "proxy.local", "3128" }, new[] { Settings.Proxy.ProxyServer, Settings.Proxy.Port });
+                Settings.Proxy = new ProxySettings();
+            }
+        });
     }
 }
