@@ -403,7 +403,7 @@ namespace RpaRobotSimulator
         /// <summary>
         /// A new client and handler are built for every request and are never disposed.
         /// </summary>
-        private HttpClient GetClient(string username, string password)
+        internal static HttpClient GetClient(string username, string password)
         {
             HttpClientHandler handler = new HttpClientHandler();
             handler.Proxy = WebRequest.DefaultWebProxy;
