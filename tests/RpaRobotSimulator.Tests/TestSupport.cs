@@ -76,13 +76,28 @@ namespace RpaRobotSimulator.Tests
                     Ui.Field<RobotSession>(form.RobotSimulator, "mRPARuntimeSession").StopLoopThroughRobots();
                 }
                 form.QueueManager.Stop();
-                form.RpaServiceSimulator?.StopSimulations(Ui.Field<BindingList<RPAServiceInfo>>(form, "mRpaServiceSimList").ToArray());
+                foreach (var service in Ui.Field<BindingList<RPAServiceInfo>>(form, "mRpaServiceSimList").Where(i => i.IsRunning || i.ServiceState != RPAServiceState.Stopped))
+                {
+                    form.RpaServiceSimulator?.StopSimulation(service);
+                }
                 if (!form.IsDisposed)
                 {
                     form.Hide();
                 }
             }
             Ui.Pump(mForms.Count > 0 ? 1500 : 0);
+            // A thread that outlives the test, such as a registration retry, no longer writes to its
+            // window: one waiting on a window whose thread has ended would keep the process alive.
+            foreach (var form in mForms)
+            {
+                foreach (object source in new object[] { form.RobotSimulator, form.QueueManager, form.RpaServiceSimulator }.Where(o => o != null))
+                {
+                    foreach (var handler in source.GetType().GetEvents())
+                    {
+                        source.GetType().GetField(handler.Name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(source, null);
+                    }
+                }
+            }
             Server.Dispose();
         }
     }
