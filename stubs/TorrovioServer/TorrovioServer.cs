@@ -493,7 +493,7 @@ namespace TorrovioServer
             switch (operation)
             {
                 case "robot-command":
-                    if (body["command"] != null) GetRobot(robot).PendingCommand = (string)body["command"];
+                    if (body["command"] != null) SetRobotCommand(robot, (string)body["command"]);
                     if (body["package_id"] != null) SetRobotPackage(robot, (string)body["package_id"], (string)body["config_id"]);
                     break;
                 case "service-command":

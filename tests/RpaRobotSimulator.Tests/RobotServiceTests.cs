@@ -14,13 +14,7 @@ namespace RpaRobotSimulator.Tests
 
         private static RPAServiceInfo Row(DataGridView grid, string prefix, int robotCount = 1)
         {
-            var info = (RPAServiceInfo)grid.Rows[0].DataBoundItem;
-            info.RobotNamePrefix = prefix;
-            info.RobotCount = robotCount;
-            info.ProcTimeMin = 0;
-            info.ProcTimeMax = 1;
-            info.FailurePercentage = 0;
-            return info;
+            return (RPAServiceInfo)RobotSimulationTests.Row(grid, 0, prefix, robotCount);
         }
 
         private static DataGridView Grid(MainForm form)
