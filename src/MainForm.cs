@@ -323,6 +323,28 @@ namespace RpaRobotSimulator {
 		}
 
 		/// <summary>
+		/// Ends the edit of a clicked box. Under Mono a new row (*) whose box was clicked is still the new row, and
+		/// EndEdit there adds a further new row that the grid then fails to leave; so the grid is bound anew instead,
+		/// through DataMember (Mono does that without the further row), which ends the edit and keeps the clicked row
+		/// as an ordinary one. The clicked cell is made current again, and the rows whose On/Off box (the first column
+		/// given) is set are locked again. On Windows the clicked box has already made its row an ordinary one.
+		/// </summary>
+		private void EndCheckBoxEdit(System.Windows.Forms.DataGridView control, int columnIndex, int rowIndex, params int[] columnNumberToEnableEditing) {
+			if (!control.IsCurrentCellInEditMode || !control.Rows[rowIndex].IsNewRow) {
+				control.EndEdit();
+				return;
+			}
+			control.DataMember = null;
+			control.DataMember = string.Empty;
+			control.CurrentCell = control[columnIndex, rowIndex];
+			foreach (System.Windows.Forms.DataGridViewRow row in control.Rows) {
+				if (true.Equals(row.Cells[columnNumberToEnableEditing[0]].Value)) {
+					UpdateRowEditabilityRobotConfig(control, false, row.Index, columnNumberToEnableEditing);
+				}
+			}
+		}
+
+		/// <summary>
 		/// Binds the grids to their lists. Mono's DataGridView fails when a bound, empty list gets its
 		/// first item, so the grids are bound once the lists are filled, and detached while they are refilled.
 		/// </summary>
@@ -452,7 +474,7 @@ namespace RpaRobotSimulator {
 		private void dataGridViewSimulationDetail_CellMouseUp(object sender, System.Windows.Forms.DataGridViewCellMouseEventArgs e) {
 			if (e.ColumnIndex == isRunningDataGridViewCheckBoxColumn.Index || e.ColumnIndex == isReadyForWorkDataGridViewCheckBoxColumn.Index) {
 				if (e.RowIndex != -1) {
-					dataGridViewSimulationDetail.EndEdit();
+					EndCheckBoxEdit(dataGridViewSimulationDetail, e.ColumnIndex, e.RowIndex, isRunningDataGridViewCheckBoxColumn.Index, isReadyForWorkDataGridViewCheckBoxColumn.Index);
 				}
 			}
 		}
@@ -494,7 +516,7 @@ namespace RpaRobotSimulator {
 
 		private void dataGridViewQueueManagement_CellMouseUp(object sender, System.Windows.Forms.DataGridViewCellMouseEventArgs e) {
 			if (e.ColumnIndex == isRunningDataGridViewCheckBoxColumnQueueMng.Index && e.RowIndex != -1) {
-				dataGridViewQueueManagement.EndEdit();
+				EndCheckBoxEdit(dataGridViewQueueManagement, e.ColumnIndex, e.RowIndex, isRunningDataGridViewCheckBoxColumnQueueMng.Index);
 			}
 		}
 
@@ -596,7 +618,6 @@ namespace RpaRobotSimulator {
 				{
 					info.IsRunning = false;
 					MessageBoxEx.Show(this, "Please fill all required fields before starting simulation.\nRow Number: " + (e.RowIndex + 1));
-					dataGridViewRPA.RefreshEdit();
 					return;
 				}
                 else
@@ -655,7 +676,7 @@ namespace RpaRobotSimulator {
 		private void dataGridViewRPA_CellContentClick(object sender, System.Windows.Forms.DataGridViewCellEventArgs e)
 		{
 			// EndEdit rather than CommitEdit: Mono raises CellValueChanged a second time after a CommitEdit here.
-			dataGridViewRPA.EndEdit();
+			EndCheckBoxEdit(dataGridViewRPA, e.ColumnIndex, e.RowIndex, colOnOff.Index, colApplicationStatus.Index);
 		}
 
 		private void allOnRPAService_Click(object sender, EventArgs e)

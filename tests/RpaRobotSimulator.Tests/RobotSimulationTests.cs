@@ -119,6 +119,55 @@ namespace RpaRobotSimulator.Tests
         });
 
         [Fact]
+        public void NewAndIncompleteRowsSwitchedOnByMouseAreRefusedOnceAndTheNextRowStarts() => Ui.Run(() =>
+        {
+            using (var standIn = new StandIn())
+            using (var answer = new MessageBoxAnswer())
+            {
+                var form = standIn.Show(new MainForm());
+                var service = Ui.Front<DataGridView>(form, "dataGridViewRPA");
+                var simulation = Grid(form);
+                var queue = Ui.Front<DataGridView>(form, "dataGridViewQueueManagement");
+                Row(service, 0, "Svc0");
+                Row(service, 1, "Svc1");
+                Row(service, 2, string.Empty);
+                Row(simulation, 0, "Sim0");
+                Row(simulation, 1, "Sim1");
+                Row(simulation, 2, string.Empty);
+                ((QueueManagementInfo)queue.Rows[2].DataBoundItem).QueueName = " ";
+                var grids = new[]
+                {
+                    (service, "colOnOff", "colRobotCount", new[] { "rpaservice/register", "\"SVC0_", "\"SVC1_" }),
+                    (simulation, ON_OFF, "robotCountDataGridViewTextBoxColumn", new[] { "robotics/v1/register operator", "\"Sim000\"", "\"Sim100\"" }),
+                    (queue, "isRunningDataGridViewCheckBoxColumnQueueMng", "queueNameDataGridViewTextBoxColumn", new[] { "POST api/v1/cases operator", ADDRESS_CHANGE, "BP-BankerPro-Work-OpenAccount" }),
+                };
+
+                foreach (var (grid, onOff, locked, started) in grids)
+                {
+                    // Scrolled to the On/Off column first, as a person would.
+                    Ui.Front<DataGridView>(form, grid.Name).CurrentCell = grid.Rows[0].Cells[onOff];
+                    int rows = grid.Rows.Count;
+                    Ui.Click(grid, 0, onOff);
+                    Ui.WaitFor(() => standIn.Requests(started[0], started[1]).Any(), "the first row to start");
+                    Ui.Click(grid, grid.NewRowIndex, onOff);
+                    Assert.True(grid.Rows[0].Cells[locked].ReadOnly);
+                    Assert.False(grid.Rows[0].Cells[onOff].ReadOnly);
+                    Assert.Equal(rows + 1, grid.Rows.Count);
+                    Assert.False(grid.Rows[rows - 1].IsNewRow);
+                    Assert.Equal(false, grid.Rows[rows - 1].Cells[onOff].Value);
+
+                    Ui.Click(grid, 2, onOff);
+                    Ui.Click(grid, 1, onOff);
+                    Ui.WaitFor(() => standIn.Requests(started[0], started[2]).Any(), "the next row to start");
+                    Ui.Click(grid, 0, onOff);
+                    Ui.Click(grid, 1, onOff);
+                    Assert.Equal(new object[] { false, false }, new[] { grid.Rows[0].Cells[onOff].Value, grid.Rows[1].Cells[onOff].Value });
+                }
+                Assert.Equal(new[] { 4, 3, 5, 3, 6, 3 }.Select(row => "Please fill all required fields before starting simulation.\nRow Number: " + row), answer.Texts);
+            }
+        });
+
+        [Fact]
         public void ApplicationStatusOffStopsEveryRobotOfTheRowPolling() => Ui.Run(() =>
         {
             using (var standIn = new StandIn())

@@ -202,6 +202,22 @@ namespace RpaRobotSimulator.Tests
             Front<Button>(root, name).PerformClick();
         }
 
+        /// <summary>
+        /// Clicks a cell with the left button as the window system hands the click to the grid, so the grid's own
+        /// mouse handling (current cell, new row, edit, content click) runs before the window's handlers.
+        /// </summary>
+        public static void Click(DataGridView grid, int rowIndex, string column)
+        {
+            var bounds = grid.GetCellDisplayRectangle(grid.Columns[column].Index, rowIndex, false);
+            var point = (IntPtr)((bounds.Y + bounds.Height / 2) << 16 | (bounds.X + bounds.Width / 2));
+            var wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance);
+            foreach (int message in new[] { 0x201, 0x202 })
+            {
+                wndProc.Invoke(grid, new object[] { Message.Create(grid.Handle, message, (IntPtr)(message == 0x201 ? 1 : 0), point) });
+            }
+            Pump(300);
+        }
+
         public static T Field<T>(object target, string name)
         {
             for (Type type = target.GetType(); ; type = type.BaseType)
