@@ -210,10 +210,11 @@ namespace RpaRobotSimulator.Tests
         {
             var bounds = grid.GetCellDisplayRectangle(grid.Columns[column].Index, rowIndex, false);
             var point = (IntPtr)((bounds.Y + bounds.Height / 2) << 16 | (bounds.X + bounds.Width / 2));
+            const int WM_LBUTTONDOWN = 0x201, WM_LBUTTONUP = 0x202, MK_LBUTTON = 1;
             var wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance);
-            foreach (int message in new[] { 0x201, 0x202 })
+            foreach (int message in new[] { WM_LBUTTONDOWN, WM_LBUTTONUP })
             {
-                wndProc.Invoke(grid, new object[] { Message.Create(grid.Handle, message, (IntPtr)(message == 0x201 ? 1 : 0), point) });
+                wndProc.Invoke(grid, new object[] { Message.Create(grid.Handle, message, (IntPtr)(message == WM_LBUTTONDOWN ? MK_LBUTTON : 0), point) });
             }
             Pump(300);
         }
