@@ -12,6 +12,11 @@ namespace RpaRobotSimulator
         /// </summary>
         const int LOG_THRESHOLD = 200;
 
+        /// <summary>
+        /// The log's font, made once rather than for every message.
+        /// </summary>
+        static readonly Font LOG_FONT = new Font("Arial", 8F, FontStyle.Regular);
+
         string mLog;
         RobotSimulationBasicForm mParentForm;
         List<string> mLogCache = new List<string>();
@@ -115,12 +120,14 @@ namespace RpaRobotSimulator
         void UpdateActivityRichTextBoxLog(string mess)
         {
             // At 200 cached messages, the oldest is removed before the new one goes in, so the
-            // count stays at 200.
+            // count stays at 200. The log is newest first, so the oldest is the last copy of its
+            // text; a log cleared since no longer holds it.
             if (mLogCache.Count > LOG_THRESHOLD - 1)
             {
                 string data = mLogCache[mLogCache.Count - 1];
-                mLog = mLog.Replace(data, string.Empty);
-                mLogCache.Remove(data);
+                int oldest = mLog.LastIndexOf(data, StringComparison.Ordinal);
+                mLog = oldest < 0 ? mLog : mLog.Remove(oldest, data.Length);
+                mLogCache.RemoveAt(mLogCache.Count - 1);
             }
             mLogCache.Insert(0, mess);
             mLog = string.IsNullOrEmpty(mLog) ? mess : mess + mLog;
@@ -129,7 +136,7 @@ namespace RpaRobotSimulator
             // thread.
             this.BeginInvoke(new System.Action(() =>
             {
-                rtfActivityLog.Font = new System.Drawing.Font("Arial", 8F, System.Drawing.FontStyle.Regular);
+                rtfActivityLog.Font = LOG_FONT;
                 rtfActivityLog.SelectionColor = System.Drawing.Color.Black;
                 rtfActivityLog.Rtf = @"{\rtf1\ansi " + mLog + " }";
             }));
@@ -157,7 +164,8 @@ namespace RpaRobotSimulator
 
         private void btnCopyAll_Click(object sender, EventArgs e)
         {
-            if (rtfActivityLog.Text != null)
+            // The clipboard refuses empty text, as in a cleared log.
+            if (!string.IsNullOrEmpty(rtfActivityLog.Text))
             {
                 Clipboard.SetText(rtfActivityLog.Text);
             }

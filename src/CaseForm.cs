@@ -31,7 +31,7 @@ namespace RpaRobotSimulator
             txtCaseType.Text = caseInfo.CaseId;
             txtMinCaseCount.Text = Convert.ToString(caseInfo.DesiredCaseCountMin);
             txtMaxCaseCount.Text = Convert.ToString(caseInfo.DesiredCaseCountMax);
-            cmbWorkQueue.SelectedIndex = 0;
+            cmbWorkQueue.SelectedIndex = Math.Max(0, main.Workbaskets.IndexOf(caseInfo.QueueName));
             checkCaseLoad.Checked = true;
         }
 
@@ -55,7 +55,7 @@ namespace RpaRobotSimulator
                 return;
             }
             // Empty or non-integer text fails. Setting Cancel keeps focus in the box until the
-            // text is corrected.
+            // text is corrected; the Cancel button does not validate, so it still closes the dialog.
             if (!int.TryParse(txtBox.Text, out _))
             {
                 mErrField.SetError(txtBox, "Required Field");
@@ -112,8 +112,9 @@ namespace RpaRobotSimulator
                 QueueManagementInfo caseInfo = new QueueManagementInfo();
                 caseInfo.CaseId = txtCaseType.Text;
                 caseInfo.QueueName = cmbWorkQueue.SelectedItem.ToString();
-                caseInfo.DesiredCaseCountMin = Convert.ToInt32(txtMinCaseCount.Text);
-                caseInfo.DesiredCaseCountMax = Convert.ToInt32(txtMaxCaseCount.Text);
+                // The counts are read only in automatic mode; on demand they are not used.
+                caseInfo.DesiredCaseCountMin = checkCaseLoad.Checked ? Convert.ToInt32(txtMinCaseCount.Text) : 0;
+                caseInfo.DesiredCaseCountMax = checkCaseLoad.Checked ? Convert.ToInt32(txtMaxCaseCount.Text) : 0;
 
                 //add to automatic case inflow
                 if (checkCaseLoad.Checked)
@@ -306,6 +307,7 @@ namespace RpaRobotSimulator
             this.btnCancel.TabIndex = 9;
             this.btnCancel.Text = "Cancel";
             this.btnCancel.UseVisualStyleBackColor = true;
+            this.btnCancel.CausesValidation = false;
             this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
             // 
             // label8

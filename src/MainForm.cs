@@ -23,6 +23,11 @@ namespace RpaRobotSimulator {
 		#endregion
 
 		/// <summary>
+		/// The log's font, made once rather than for every message.
+		/// </summary>
+		private static readonly System.Drawing.Font LOG_FONT = new System.Drawing.Font("Arial", 8.0f, System.Drawing.FontStyle.Regular);
+
+		/// <summary>
 		/// Constructor: Primarily calls the main designer form initialization and sets up any simulation defaults.
 		/// </summary>
 		public MainForm() {
@@ -49,7 +54,7 @@ namespace RpaRobotSimulator {
 			mRpaServiceSimulator.MessageGenerated += new SendMessageHandler(ProcessRobotMessage);
 
 			LoadJsonFile(mDefaultSimFile);
-			if(mRobotSimList.Count == 0 || mRpaServiceSimList.Count == 0)
+			if(mRobotSimList.Count == 0 && mRpaServiceSimList.Count == 0)
 			{
 				OpenNewTemplate();
 			}
@@ -275,9 +280,8 @@ namespace RpaRobotSimulator {
 			}
 
 			//Set text attributes; the font is set only when it differs, as Mono formats the whole log again on each set
-			System.Drawing.Font logFont = new System.Drawing.Font("Arial", 8.0f, System.Drawing.FontStyle.Regular);
-			if (!logFont.Equals(rtbRobotMessages.Font)) {
-				rtbRobotMessages.Font = logFont;
+			if (!LOG_FONT.Equals(rtbRobotMessages.Font)) {
+				rtbRobotMessages.Font = LOG_FONT;
 			}
 			rtbRobotMessages.SelectionColor = System.Drawing.Color.Black;
 
@@ -408,7 +412,8 @@ namespace RpaRobotSimulator {
 		}
 
 		private void btnCopyAll_Click(object sender, EventArgs e) {
-			if (rtbRobotMessages.Text != null) {
+			// The clipboard refuses empty text, as in a cleared log.
+			if (!string.IsNullOrEmpty(rtbRobotMessages.Text)) {
 				System.Windows.Forms.Clipboard.SetText(rtbRobotMessages.Text);
 			}
 		}
@@ -572,8 +577,8 @@ namespace RpaRobotSimulator {
 
 		private void btnSaveSettings_Click(object sender, EventArgs e)
         {
-			System.Threading.Thread t = new System.Threading.Thread(SaveSettings);
-			t.Start();
+			// SaveSettings reads the controls, so it runs on the window's own thread.
+			SaveSettings();
         }
 
 		protected override void OnLoad(EventArgs e)

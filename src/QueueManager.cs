@@ -14,8 +14,8 @@ namespace RpaRobotSimulator
     {
         #region class level fields
         /// <summary>
-        /// {0} is filled with the queue name by string.Format after UrlCombine, so the combined URL
-        /// must not contain other braces.
+        /// {0} is filled with the escaped queue name by string.Format after UrlCombine, so the
+        /// combined URL must not contain other braces.
         /// </summary>
         private const string TORROVIO_DATA_PAGE_PATH = "api/v1/data/D_pxQueueCount?Queue={0}";
         private const string TORROVIO_CREATE_CASE_PATH = "api/v1/cases/";
@@ -31,6 +31,7 @@ namespace RpaRobotSimulator
         private List<string> mQueuesToDispose = new List<string>();
         private Random mRand;
         private volatile bool isRunning;
+        private volatile Thread mLoopThread;
 
         ReaderWriterLockSlim mAddRemoveItemLock;
 
@@ -78,7 +79,7 @@ namespace RpaRobotSimulator
         /// <summary>
         /// Takes object so it can run as a thread or callback argument; anything other than a
         /// QueueManagementInfo throws InvalidCastException. A queue name that is already present is
-        /// ignored without a message.
+        /// ignored without a message; an added queue is marked running until it is removed.
         /// </summary>
         public void AddQueueManagementInfo(object infoToAdd)
         {
@@ -88,23 +89,26 @@ namespace RpaRobotSimulator
             {
                 mAddRemoveItemLock.EnterWriteLock();
 
+                // A queue switched on again before the loop has dropped it is kept.
+                mQueuesToDispose.Remove(newInfo.QueueName);
                 if (!mQueueInfoList.ContainsKey(newInfo.QueueName))
                 {
+                    newInfo.IsRunning = true;
                     mQueueInfoList.Add(newInfo.QueueName, newInfo);
 
                     string messg = GetTimeStampInRTF() + $"-- Queue Name: {newInfo.QueueName} -- CaseId: {newInfo.CaseId} Added -- CurrentCaseCount: {newInfo.CurrentCaseCount} {NEWLINE}";
                     MessageGenerated?.Invoke(messg, RobotMessageType.QueueManagement);
                 }
+
+                // Starts the polling thread only when none is marked running; the check and Start
+                // run under the write lock, so two adds do not start two loops.
+                if (!isRunning)
+                    Start();
             }
             finally
             {
                 mAddRemoveItemLock.ExitWriteLock();
             }
-
-            // Starts the polling thread only when none is marked running; Start sets the flag
-            // before the thread runs so that later adds do not start a second loop.
-            if (!isRunning)
-                Start();
         }
 
 
@@ -113,12 +117,21 @@ namespace RpaRobotSimulator
         public void RemoveQueueManagementInfo(object infoToDelete)
         {
             QueueManagementInfo deletingInfo = (QueueManagementInfo)infoToDelete;
-            // Only the flag and the pending-removal list change here; the dictionary entry stays
-            // until the next pass of the loop thread.
-            if (mQueueInfoList.ContainsKey(deletingInfo.QueueName))
+            // Only the flag and the pending-removal list change here, under the write lock, so
+            // between two passes; the dictionary entry stays until the next pass of the loop thread.
+            try
             {
-                mQueueInfoList[deletingInfo.QueueName].IsRunning = false;
-                mQueuesToDispose.Add(deletingInfo.QueueName);
+                mAddRemoveItemLock.EnterWriteLock();
+
+                if (mQueueInfoList.ContainsKey(deletingInfo.QueueName))
+                {
+                    mQueueInfoList[deletingInfo.QueueName].IsRunning = false;
+                    mQueuesToDispose.Add(deletingInfo.QueueName);
+                }
+            }
+            finally
+            {
+                mAddRemoveItemLock.ExitWriteLock();
             }
 
             string messg = GetTimeStampInRTF() + $"-- Queue Name: {deletingInfo.QueueName} -- CaseId: {deletingInfo.CaseId} Removed -- CurrentCaseCount: {deletingInfo.CurrentCaseCount} {NEWLINE}";
@@ -134,7 +147,7 @@ namespace RpaRobotSimulator
         public void Stop()
         {
             // The flag is volatile so the loop thread sees it; the loop finishes its current pass
-            // and sleep before exiting.
+            // and sleep before exiting, unless an add has started a new loop that replaces it.
             isRunning = false;
         }
 
@@ -179,14 +192,16 @@ namespace RpaRobotSimulator
         private void Start()
         {
             isRunning = true;
-            Thread loopThread = new Thread(LoopThroughQueueInfos);
-            loopThread.Start();
+            mLoopThread = new Thread(LoopThroughQueueInfos);
+            mLoopThread.Start();
         }
 
 
         private void LoopThroughQueueInfos()
         {
-            while (isRunning)
+            // A loop that was stopped ends when it wakes, even if an add has set the flag again and
+            // started the loop that replaces it.
+            while (isRunning && mLoopThread == Thread.CurrentThread)
             {
                 try
                 {
@@ -210,9 +225,9 @@ namespace RpaRobotSimulator
                         QueueCaseCountReported?.Invoke(info.QueueName, currentCaseCount);
 
                         // Refills when the count is below the minimum, and also whenever it is
-                        // zero or negative; GetCurrentCaseCount returns -1 on any failed lookup,
-                        // so an unreachable server also triggers an add attempt.
-                        if (info.DesiredCaseCountMin > currentCaseCount || currentCaseCount <= 0)
+                        // zero; GetCurrentCaseCount returns -1 on any failed lookup, and then
+                        // nothing is added, as the number of cases in the queue is not known.
+                        if (currentCaseCount >= 0 && (info.DesiredCaseCountMin > currentCaseCount || currentCaseCount == 0))
                         {
                             AddCaseToQueue(info, currentCaseCount);
 
@@ -244,7 +259,7 @@ namespace RpaRobotSimulator
 
         private int GetCurrentCaseCount(string queueName)
         {
-            string url = string.Format(DataPageUrl, queueName);
+            string url = string.Format(DataPageUrl, Uri.EscapeDataString(queueName));
 
             string[] results = HTTP_Get(url, Settings.QueueUsername, Settings.QueuePassword);
 
@@ -292,11 +307,8 @@ namespace RpaRobotSimulator
         {
             string caseId = info.CaseId;
             // Tops the queue up to the maximum, not the minimum; e.g. max 10 and current 3 posts 7
-            // cases. A current count of -1 from a failed lookup gives 11 posts with max 10.
+            // cases.
             int numberOfCaseToAdd = info.DesiredCaseCountMax - currentCount;
-            // Sets the flag back to true before the loop, so the IsRunning check in the loop only
-            // sees a removal made after this line.
-            info.IsRunning = true;
             // IsRunning is re-checked on every pass so a queue removed while this loop runs stops
             // adding cases after the current post.
             for (; numberOfCaseToAdd > 0 && info.IsRunning; numberOfCaseToAdd--)
@@ -312,7 +324,7 @@ namespace RpaRobotSimulator
 
         private bool HTTP_Post(string url, string content, string username, string password)
         {
-            HttpClient client = GetClient(username, password);
+            using HttpClient client = GetClient(username, password);
 
             bool result;
             try
@@ -324,7 +336,7 @@ namespace RpaRobotSimulator
 
                 // Blocks on the async call with .Result. Failures surface wrapped in an
                 // AggregateException and are handled by the general catch below.
-                HttpResponseMessage responseMessage = client.PostAsync(url, stringContent).Result;
+                using HttpResponseMessage responseMessage = client.PostAsync(url, stringContent).Result;
 
                 if (responseMessage.IsSuccessStatusCode)
                 {
@@ -362,14 +374,14 @@ namespace RpaRobotSimulator
 
         private string[] HTTP_Get(string url, string username, string password)
         {
-            HttpClient client = GetClient(username, password);
+            using HttpClient client = GetClient(username, password);
             try
             {
                 string messg = GetTimeStampInRTF() + $"-- Get case request -- Url: {url} " + NEWLINE;
                 MessageGenerated?.Invoke(messg, RobotMessageType.QueueManagement);
 
 
-                HttpResponseMessage responseMessage = client.GetAsync(url).Result;
+                using HttpResponseMessage responseMessage = client.GetAsync(url).Result;
                 string eTag = "";
 
                 string newMessg = GetTimeStampInRTF() + $"-- Http post request was successfull {NEWLINE}-------------------- Response Content --------------------{NEWLINE} { responseMessage.Content.ReadAsStringAsync().Result } {NEWLINE}-------------------- End of Response Content --------------------" + NEWLINE;
@@ -401,7 +413,8 @@ namespace RpaRobotSimulator
         }
 
         /// <summary>
-        /// A new client and handler are built for every request and are never disposed.
+        /// A new client and handler are built for every request; the queue calls dispose theirs
+        /// once answered.
         /// </summary>
         internal static HttpClient GetClient(string username, string password)
         {

@@ -380,7 +380,10 @@ namespace RpaRobotSimulator
 
             // The pen is centred on the client edge, so only about half of its 4 pixels shows
             // inside the form.
-            e.Graphics.DrawRectangle(new Pen(AccentColor, FORM_BORDER_WIDTH), rect);
+            using (Pen borderPen = new Pen(AccentColor, FORM_BORDER_WIDTH))
+            {
+                e.Graphics.DrawRectangle(borderPen, rect);
+            }
         }
 
         private static void grid_CellPainting(object sender, DataGridViewCellPaintingEventArgs e)

@@ -254,6 +254,11 @@ namespace TorrovioServer
             }
             if (path == "api/v1/data/D_pxQueueCount")
             {
+                if (!CASE_TYPES.Any(t => QueueOf(t) == query["Queue"]))
+                {
+                    answer = new { error = "No such work queue" };
+                    return 404;
+                }
                 answer = new { pxResults = new[] { new { pySummaryCount = new[] { OpenAssignments(query["Queue"]) } } } };
                 return 200;
             }

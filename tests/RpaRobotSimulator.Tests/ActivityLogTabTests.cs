@@ -33,6 +33,7 @@ namespace RpaRobotSimulator.Tests
 
                 Ui.Click(form, "btnClearAllMsg");
                 Assert.Equal(string.Empty, log.Text);
+                Ui.Click(form, "btnCopyAll");
             }
         });
     }

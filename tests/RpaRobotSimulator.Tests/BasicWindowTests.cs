@@ -91,16 +91,19 @@ namespace RpaRobotSimulator.Tests
         public void OnDemandCreationAddsTheCasesAndKeepsTheDialogOpen() => Ui.Run(() =>
         {
             using (var standIn = new StandIn())
+            using (var answer = new MessageBoxAnswer())
             {
                 var form = Loaded(standIn);
                 var dialog = Dialog(form, "OrderChecks", maintain: false);
                 Ui.Find<TextBox>(dialog, "txtCaseCount").Text = "3";
+                Ui.Find<TextBox>(dialog, "txtMinCaseCount").Text = Ui.Find<TextBox>(dialog, "txtMaxCaseCount").Text = string.Empty;
                 var start = Ui.Find<Button>(dialog, "btnStartCaseCreation");
 
                 Ui.Click(dialog, "btnStartCaseCreation");
                 Assert.False(start.Enabled);
                 Ui.WaitFor(() => start.Enabled, "the button to be enabled again");
 
+                Assert.Empty(answer.Texts);
                 Assert.Equal(3, standIn.Server.OpenAssignments("OrderChecks"));
                 Assert.True(dialog.Visible);
                 Assert.Empty(form.BasicQueueManagementList);
@@ -179,6 +182,32 @@ namespace RpaRobotSimulator.Tests
         });
 
         [Fact]
+        public void AFullActivityLogDropsOnlyItsOldestMessage() => Ui.Run(() =>
+        {
+            using (var standIn = new StandIn())
+            {
+                var form = Loaded(standIn);
+                Ui.Click(form, "btnActivityLog");
+                var log = Application.OpenForms.OfType<ActivityLog>().Last();
+                var text = Ui.Find<RichTextBox>(log, "rtfActivityLog");
+                var send = Ui.Field<SendMessageHandler>(form.QueueManager, "MessageGenerated");
+
+                // 201 messages, every other one the same heartbeat text, the oldest among them.
+                for (int i = 0; i <= 200; i++)
+                {
+                    send(i % 2 == 0 ? @"@Heartbeat sent\line" : $@"@Case {i} worked\line", RobotMessageType.Registration);
+                }
+                Ui.WaitFor(() => text.Text.StartsWith("@Heartbeat sent\n@Case 199 worked"), "the last message");
+
+                string[] lines = text.Text.Split('\n');
+                Assert.Equal(100, lines.Count(l => l == "@Heartbeat sent"));
+                Assert.Equal("@Case 1 worked", lines.Last(l => l.Length > 0));
+                log.Close();
+                form.Close();
+            }
+        });
+
+        [Fact]
         public void ActivityLogShowsQueueMessagesNewestFirstAndStopsListeningWhenClosed() => Ui.Run(() =>
         {
             using (var standIn = new StandIn())
@@ -197,6 +226,7 @@ namespace RpaRobotSimulator.Tests
                 Assert.Equal(text.Text, Clipboard.GetText());
                 Ui.Click(log, "btnClearAllMsg");
                 Assert.Equal(string.Empty, text.Text);
+                Ui.Click(log, "btnCopyAll");
 
                 Ui.Find<CheckBox>(log, "cbLogQueueManagement").Checked = false;
                 form.AddCaseCreationService(new QueueManagementInfo { CaseId = ORDER_CHECKS, QueueName = "OrderChecks" }, 1, null);

@@ -71,6 +71,25 @@ namespace RpaRobotSimulator.Tests
         });
 
         [Fact]
+        public void AStartFileWithoutRobotServicesKeepsItsRobotSimulations() => Ui.Run(() =>
+        {
+            using (var standIn = new StandIn())
+            {
+                File.WriteAllText(Settings.SimDataFilePath, "{\"RobotSimulation\":[{\"RobotCount\":1,\"RobotNamePrefix\":\"Kept\",\"WorkBasket\":\"Banking\"}]}");
+                try
+                {
+                    var form = standIn.Show(new MainForm());
+                    Assert.Equal("Kept", Items<RobotSimulationInfo>(form, "dataGridViewSimulationDetail").Single().RobotNamePrefix);
+                    Assert.Empty(Items<RPAServiceInfo>(form, "dataGridViewRPA"));
+                }
+                finally
+                {
+                    File.Delete(Settings.SimDataFilePath);
+                }
+            }
+        });
+
+        [Fact]
         public void SaveAsOpenEmptyOpenTemplateAndOpenFileReplaceTheRows() => Ui.Run(() =>
         {
             using (var standIn = new StandIn())

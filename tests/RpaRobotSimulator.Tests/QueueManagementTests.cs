@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -44,6 +45,43 @@ namespace RpaRobotSimulator.Tests
                 Assert.Equal(7, standIn.Requests("POST api/v1/cases operator").Count);
                 Assert.Equal(1, standIn.Server.OpenAssignments("AddressChange"));
                 Assert.All(standIn.Requests("POST api/v1/cases operator"), r => Assert.Contains(RobotSimulationTests.ADDRESS_CHANGE, r));
+            }
+        });
+
+        [Fact]
+        public void ARowWhoseQueueCountCannotBeReadAddsNoCases() => Ui.Run(() =>
+        {
+            using (var standIn = new StandIn())
+            {
+                var form = standIn.Show(new MainForm());
+                var grid = Ui.Front<DataGridView>(form, "dataGridViewQueueManagement");
+                ((QueueManagementInfo)grid.Rows[0].DataBoundItem).QueueName = "NoSuchQueue";
+
+                grid.Rows[0].Cells["isRunningDataGridViewCheckBoxColumnQueueMng"].Value = true;
+                Ui.WaitFor(() => standIn.Requests("D_pxQueueCount").Count >= 2, "two passes");
+
+                Assert.Empty(standIn.Requests("POST api/v1/cases"));
+                Assert.Equal("-1", grid.Rows[0].Cells["currentCaseCountDataGridViewTextBoxColumn"].FormattedValue);
+            }
+        });
+
+        [Fact]
+        public void AQueueAddedRightAfterAStopIsPolledByOneLoop() => Ui.Run(() =>
+        {
+            using (var standIn = new StandIn())
+            {
+                var form = standIn.Show(new MainForm());
+                var info = new QueueManagementInfo { QueueName = "OpenAccount", CaseId = "BP-BankerPro-Work-OpenAccount", DesiredCaseCountMin = 1, DesiredCaseCountMax = 1 };
+                // A full queue, so that each pass asks for its count once.
+                form.QueueManager.AddCaseToQueue(info.CaseId, 1);
+                new Thread(form.QueueManager.AddQueueManagementInfo).Start(info);
+                Ui.WaitFor(() => standIn.Requests("D_pxQueueCount").Count == 1, "the first pass");
+
+                form.QueueManager.Stop();
+                new Thread(form.QueueManager.AddQueueManagementInfo).Start(info);
+                Ui.Pump(7000);
+
+                Assert.InRange(standIn.Requests("D_pxQueueCount").Count, 3, 4);
             }
         });
 
