@@ -95,7 +95,6 @@ namespace RpaRobotSimulator
         private BaseForm mForm;
         public event SendMessageHandler MessageGenerated;
 
-        private int mHeartbeatInterval = 30;
         private double mDelayProfileUpdate;
         private bool mIsEndpointRetrievalSupported;
 
@@ -241,7 +240,7 @@ namespace RpaRobotSimulator
                 if (response.StatusCode == HttpStatusCode.NotFound)
                 {
                     // A NotFound response marks the fallback to built-in endpoint paths.
-                    mIsEndpointRetrievalSupported = true; //Robot manager doesn't support endpoint retrieval
+                    mIsEndpointRetrievalSupported = false; //Robot manager doesn't support endpoint retrieval
                     message = FormatMessage(rpaInfo.RPAServiceName + " -- GetEndpoints Robot Manager does not support endpoint retrieval feature. Falling back to old endpoints...");
                     MessageGenerated?.Invoke(message, RobotMessageType.GetEndpoints);
                     return false;
@@ -256,6 +255,7 @@ namespace RpaRobotSimulator
                 string data = response.Content.ReadAsStringAsync().Result;
                 EndpointCollection endpointsCollection = JsonConvert.DeserializeObject<EndpointCollection>(data);
                 Settings.LoadEndpointCache(endpointsCollection.Endpoints);
+                mIsEndpointRetrievalSupported = true;
                 message = FormatMessage(rpaInfo.RPAServiceName + " -- GetEndpoints succeeded.");
                 MessageGenerated?.Invoke(message, RobotMessageType.GetEndpoints);
                 return true;
@@ -263,6 +263,7 @@ namespace RpaRobotSimulator
             catch (Exception exc)
             {
                 Console.WriteLine(exc);
+                MessageGenerated?.Invoke(FormatError(rpaInfo.RPAServiceName + " -- GetEndpoints failed. " + exc.Message), RobotMessageType.GetEndpoints);
             }
             return false;
         }
@@ -293,32 +294,29 @@ namespace RpaRobotSimulator
                     // deserialized value; a missing field deserializes to 0, which makes the
                     // heartbeat loop sleep zero seconds.
                     int.TryParse(responseObj.HeartbeatInterval.ToString(), out heartbeatInterval);
-                    // profile update delay
+                    // profile update delay; the load time is UTC, and one with a zone is taken to UTC
                     var loadTime = Convert.ToString(responseObj.LoadTime);
-                    if (!DateTime.TryParse(loadTime, out DateTime dateTimeLoadValue))
+                    if (!DateTime.TryParse(loadTime, null, System.Globalization.DateTimeStyles.AdjustToUniversal, out DateTime dateTimeLoadValue))
                     {
-                        // The flag is set only when the endpoint lookup answered NotFound, so the
-                        // format warning shows only in that mode; the interval is updated either
+                        // The flag is set only when the server listed its endpoints, so the format
+                        // warning shows only for such a server; the interval is updated either
                         // way.
                         if (mIsEndpointRetrievalSupported)
                         {
                             message = FormatMessage(rpaInfo.RPAServiceName + " -- Load time received in incorrect format. Profile values will be updated immediately.");
                             MessageGenerated?.Invoke(message, RobotMessageType.Heartbeat);
                         }
-                        mHeartbeatInterval = heartbeatInterval;
+                        rpaInfo.HeartbeatInterval = heartbeatInterval;
                     }
                     else
                     {
                         message = FormatMessage(string.Format("{0} -- Load time received: {1}. Current time: {2}", rpaInfo.RPAServiceName, dateTimeLoadValue.ToLocalTime(), DateTime.UtcNow.ToLocalTime()));
                         MessageGenerated?.Invoke(message, RobotMessageType.Heartbeat);
-                        // DateTime.TryParse yields a value whose Kind depends on the string, so
-                        // the comparison with UtcNow is only exact when the server sends a UTC
-                        // time.
                         if (DateTime.UtcNow > dateTimeLoadValue)
                         {
                             message = FormatMessage(rpaInfo.RPAServiceName + " -- Current time is already past the load time. Updating values...");
                             MessageGenerated?.Invoke(message, RobotMessageType.Heartbeat);
-                            mHeartbeatInterval = heartbeatInterval;
+                            rpaInfo.HeartbeatInterval = heartbeatInterval;
                         }
                         else
                         {
@@ -331,13 +329,13 @@ namespace RpaRobotSimulator
                             // Not awaited, so the profile call returns at once while the pending
                             // interval change runs later; a second profile command before it fires
                             // starts another timer.
-                            UpdateProfileResponse(heartbeatInterval, rpaInfo.RPAServiceName);
+                            UpdateProfileResponse(heartbeatInterval, rpaInfo);
                         }
                     }
 
                     return true;
                 }
-                mHeartbeatInterval = 30;
+                rpaInfo.HeartbeatInterval = 30;
                 message = FormatMessage(rpaInfo.RPAServiceName + " -- Get heartbeat profile failed.");
                 MessageGenerated?.Invoke(message, RobotMessageType.Profile);
                 message = FormatServerResponse(response.StatusCode.ToString(), response.Content.ReadAsStringAsync().Result);
@@ -347,20 +345,20 @@ namespace RpaRobotSimulator
             catch (Exception exc)
             {
                 message = FormatMessage(exc.Message + " -- Error Getting heartbeat profile. Using default value 30 secs.");
-                mHeartbeatInterval = 30;
+                rpaInfo.HeartbeatInterval = 30;
                 MessageGenerated?.Invoke(message, RobotMessageType.Registration);
                 return false;
             }
         }
 
-        private async Task UpdateProfileResponse(int heartbeatInterval, string rpaServiceName)
+        private async Task UpdateProfileResponse(int heartbeatInterval, RPAServiceInfo rpaInfo)
         {
              // Convert.ToInt32 rounds the double delay, and Task.Delay accepts at most about 24.8
              // days, so a load time further ahead throws inside the unobserved task.
              await Task.Delay(Convert.ToInt32(mDelayProfileUpdate));
-            var message = FormatMessage(rpaServiceName + " --UpdateProfileResponse -- Delay completed. Updating interval value now...");
+            var message = FormatMessage(rpaInfo.RPAServiceName + " --UpdateProfileResponse -- Delay completed. Updating interval value now...");
             MessageGenerated?.Invoke(message, RobotMessageType.Heartbeat);
-            mHeartbeatInterval = heartbeatInterval;
+            rpaInfo.HeartbeatInterval = heartbeatInterval;
         }
         #endregion
 
@@ -429,17 +427,13 @@ namespace RpaRobotSimulator
             // The password that just registered becomes the session password used for profile,
             // heartbeat and command status calls.
             response.RpaInfo.SessionPassword = response.Request.Password;
+            // The profile sets this service's own heartbeat interval.
             GetHeartbeatProfile(response.RpaInfo);
-            // mHeartbeatInterval is shared by every service run by this simulator, so the last
-            // profile fetched sets the pace for all heartbeat loops.
-            response.RpaInfo.HeartbeatInterval = mHeartbeatInterval;
-            mHeartbeatInterval = response.RpaInfo.HeartbeatInterval;
+            // IsRunning is set before the thread starts, so the loop does not see it still false.
+            response.RpaInfo.IsRunning = true;
             // Start sending heartbeats at specified time interval
             Thread t = new Thread(SendHeartbeat);
             t.Start(response.RpaInfo);
-            // IsRunning is set after the thread starts; the loop can check it first and exit
-            // immediately if it is still false.
-            response.RpaInfo.IsRunning = true;
         }
 
         private void SendHeartbeat(object rpaInfo)
@@ -464,14 +458,14 @@ namespace RpaRobotSimulator
                         Settings.EndpointRpaHeartbeat, request);
                     if (response.StatusCode != HttpStatusCode.Created && response.StatusCode != HttpStatusCode.OK)
                     {
-                        message = FormatMessage(string.Format("{0} -- Heartbeat: {1}s -- Send Heartbeat Failed", info.RPAServiceName, mHeartbeatInterval));
+                        message = FormatMessage(string.Format("{0} -- Heartbeat: {1}s -- Send Heartbeat Failed", info.RPAServiceName, info.HeartbeatInterval));
                         MessageGenerated?.Invoke(message, RobotMessageType.Heartbeat);
                         var r = FormatServerResponse(response?.StatusCode.ToString(), response.Content.ReadAsStringAsync().Result);
                         MessageGenerated?.Invoke(r, RobotMessageType.Error);
                     }
                     else
                     {
-                        message = FormatMessage(string.Format("{0} -- Heartbeat: {1}s -- Send Heartbeat {2} Response Success", info.RPAServiceName, mHeartbeatInterval, response.Content.ReadAsStringAsync().Result));
+                        message = FormatMessage(string.Format("{0} -- Heartbeat: {1}s -- Send Heartbeat {2} Response Success", info.RPAServiceName, info.HeartbeatInterval, response.Content.ReadAsStringAsync().Result));
                         MessageGenerated?.Invoke(message, RobotMessageType.Heartbeat);
 
                         var data = response.Content.ReadAsStringAsync().Result;
@@ -486,7 +480,7 @@ namespace RpaRobotSimulator
                 }
                 catch (Exception exc)
                 {
-                    message = FormatMessage(string.Format("{0} -- Heartbeat: {1}s -- Send Heartbeat Failed", info.RobotNamePrefix, mHeartbeatInterval));
+                    message = FormatMessage(string.Format("{0} -- Heartbeat: {1}s -- Send Heartbeat Failed", info.RobotNamePrefix, info.HeartbeatInterval));
                     MessageGenerated?.Invoke(message, RobotMessageType.Heartbeat);
                     message = FormatError("Service Operator: " + info.RPAServiceName + ", Status Code: " + response?.StatusCode + ". " + exc.Message);
                     MessageGenerated?.Invoke(message, RobotMessageType.Error);
@@ -499,11 +493,11 @@ namespace RpaRobotSimulator
                 }
                 mForm.UpdateToolTip(info.RowIndex, mForm.RobotSimulator.GetRobotsStatus(info.Robots));
                 message = info.RPAServiceName + " -- Next heartbeat is at [" +
-                    DateTime.Now.AddSeconds(mHeartbeatInterval).TimeOfDay.ToString() + "]";
+                    DateTime.Now.AddSeconds(info.HeartbeatInterval).TimeOfDay.ToString() + "]";
                 MessageGenerated?.Invoke(FormatMessage(message), RobotMessageType.Heartbeat);
                 // The interval is read each pass, so a profile change takes effect on the next
                 // sleep; an interval of 0 sends heartbeats back to back.
-                System.Threading.Thread.Sleep(mHeartbeatInterval * 1000);
+                System.Threading.Thread.Sleep(info.HeartbeatInterval * 1000);
             }
         }
 
@@ -531,9 +525,9 @@ namespace RpaRobotSimulator
                 mForm.RobotSimulator.SetRPAInfoForSession(rpaInfo);
                 foreach (AssociatedRobotResponse robot in heartbeatResponseObj.AssociatedRobotsResponses)
                 {
-                    // A robot entry with no command throws here and aborts processing of the
-                    // remaining robots and commands.
-                    var command = robot.Command.ToLowerInvariant();
+                    // A robot entry with no command is reported as an invalid command, and the
+                    // remaining robots and commands are still processed.
+                    var command = robot.Command?.ToLowerInvariant();
                     switch (command)
                     {
                         case "start":

@@ -130,7 +130,11 @@ namespace RpaRobotSimulator
             {
                 // Iterates over a copy because sign-off can call RemoveRobot, which removes
                 // entries from mRobotList while the loop is still running.
-                var list = new List<Robot>(mRobotList);
+                List<Robot> list;
+                lock (mRobotList)
+                {
+                    list = new List<Robot>(mRobotList);
+                }
                 foreach (Robot robot in list)
                 {
                     // Heartbeats are sent before the wait check, so a robot that is pausing
@@ -192,8 +196,14 @@ namespace RpaRobotSimulator
                 Thread.Sleep(1000);
             }
 
-            //Report case result for created robots
-            foreach (Robot robot in mRobotList)
+            //Report case result for created robots, from a copy again: a robot holding a stop command
+            //is removed from mRobotList by its sign-off
+            List<Robot> robots;
+            lock (mRobotList)
+            {
+                robots = new List<Robot>(mRobotList);
+            }
+            foreach (Robot robot in robots)
             {
                 // Robots that never finished registration have no server account to sign off.
                 if (!robot.IsCreated)
@@ -205,13 +215,17 @@ namespace RpaRobotSimulator
 
         /// <summary>
         /// One thread per robot. The thread is tracked by name so that DisposeRobotWorker can abort
-        /// it later.
+        /// it later. The robot list and this map are changed from several threads, so each change
+        /// takes its lock.
         /// </summary>
         public void StartRobotAsync(Robot robot)
         {
             Thread th = new Thread(RunRobot);
-            th.Start(robot);
-            mRobotWorkers.Add(robot.Name, th);
+            lock (mRobotWorkers)
+            {
+                th.Start(robot);
+                mRobotWorkers.Add(robot.Name, th);
+            }
         }
 
         /// <summary>
@@ -322,7 +336,11 @@ namespace RpaRobotSimulator
         /// </summary>
         public void AddRobot(Robot robot)
         {
-            var createdRobot = mRobotList.FirstOrDefault(r => r.Name == robot.Name);
+            Robot createdRobot;
+            lock (mRobotList)
+            {
+                createdRobot = mRobotList.FirstOrDefault(r => r.Name == robot.Name);
+            }
             if (createdRobot != null)
             {
                 return;
@@ -333,7 +351,10 @@ namespace RpaRobotSimulator
             // attached before robots are added or removed.
             MessageGenerated(msg, RobotMessageType.Heartbeat);
 
-            mRobotList.Add(robot);
+            lock (mRobotList)
+            {
+                mRobotList.Add(robot);
+            }
             if (!Settings.IsSynchronous)
             {
                 StartRobotAsync(robot);
@@ -346,7 +367,11 @@ namespace RpaRobotSimulator
         /// </summary>
         public void RemoveRobot(Robot robot, bool IsKill = false)
         {
-            var createdRobot = mRobotList.FirstOrDefault(r => r.Name == robot.Name);
+            Robot createdRobot;
+            lock (mRobotList)
+            {
+                createdRobot = mRobotList.FirstOrDefault(r => r.Name == robot.Name);
+            }
 
             if (createdRobot == null)
             {
@@ -358,7 +383,10 @@ namespace RpaRobotSimulator
 
             // Removes by reference, while the lookup above matches by name. A different Robot
             // instance with the same name passes the check but is not removed.
-            mRobotList.Remove(robot);
+            lock (mRobotList)
+            {
+                mRobotList.Remove(robot);
+            }
             // Send stop request to Robot.
             if (!IsKill && robot.IsCreated)
             {
@@ -378,16 +406,19 @@ namespace RpaRobotSimulator
         {
             // Runs whether or not the abort succeeds: the finally block always drops the
             // dictionary entry, so a name can be started again.
-            if (mRobotWorkers.ContainsKey(robot.Name))
+            lock (mRobotWorkers)
             {
-                try
+                if (mRobotWorkers.ContainsKey(robot.Name))
                 {
-                    Thread th = mRobotWorkers[robot.Name];
-                    th.Abort();
-                }
-                finally
-                {
-                    mRobotWorkers.Remove(robot.Name);
+                    try
+                    {
+                        Thread th = mRobotWorkers[robot.Name];
+                        th.Abort();
+                    }
+                    finally
+                    {
+                        mRobotWorkers.Remove(robot.Name);
+                    }
                 }
             }
         }
@@ -402,17 +433,20 @@ namespace RpaRobotSimulator
             // Dictionary.Add throws if the input list contains the same robot name twice.
             Dictionary<string, string> results = new Dictionary<string, string>();
 
-            foreach (Robot robot in robots)
+            lock (mRobotList)
             {
-                var robotExist = mRobotList.FirstOrDefault(r => r.Name == robot.Name);
+                foreach (Robot robot in robots)
+                {
+                    var robotExist = mRobotList.FirstOrDefault(r => r.Name == robot.Name);
 
-                if (robotExist != null)
-                {
-                    results.Add(robot.Name, "Running");
-                }
-                else
-                {
-                    results.Add(robot.Name, "Stopped");
+                    if (robotExist != null)
+                    {
+                        results.Add(robot.Name, "Running");
+                    }
+                    else
+                    {
+                        results.Add(robot.Name, "Stopped");
+                    }
                 }
             }
 
@@ -431,10 +465,13 @@ namespace RpaRobotSimulator
                 return false;
             }
 
-            var robotExist = mRobotList.FirstOrDefault(r => r.Name == robot.Name);
-            // A robot counts as running only once it is in the list and its registration has
-            // completed.
-            return robotExist == null ? false : robotExist.IsCreated;
+            lock (mRobotList)
+            {
+                var robotExist = mRobotList.FirstOrDefault(r => r.Name == robot.Name);
+                // A robot counts as running only once it is in the list and its registration has
+                // completed.
+                return robotExist == null ? false : robotExist.IsCreated;
+            }
         }
 
         /// <summary>
@@ -465,9 +502,10 @@ namespace RpaRobotSimulator
                 // Check for older Robot Manager version
                 if (response.StatusCode == System.Net.HttpStatusCode.NotFound)
                 {
-                    // The flag only makes Torrovio_GetRobotProfile report an unparsable load time.
-                    // It does not change which endpoints are used.
-                    mIsEndpointRetrievalSupported = true;
+                    // The flag only makes Torrovio_GetRobotProfile report an unparsable load time
+                    // from a server that lists its endpoints. It does not change which endpoints
+                    // are used.
+                    mIsEndpointRetrievalSupported = false;
                     string msg = @"=================== Error Message ===================" + NEWLINE +
                         @" Robot Manager does not support endpoint retrieval feature. Falling back to old endpoints..." + NEWLINE;
                     MessageGenerated(msg, RobotMessageType.GetEndpoints);
@@ -496,6 +534,7 @@ namespace RpaRobotSimulator
                     // Fills the shared endpoint cache, so later registrations skip this call once
                     // Settings.IsEndpointCacheLoaded is true.
                     Settings.LoadEndpointCache(endpointCollection.Endpoints);
+                    mIsEndpointRetrievalSupported = true;
 
                     string msg = GetTimeStampInRTF() + @"-- GetEndpoints succeeded for Robot: " + robot.Name + NEWLINE;
                     MessageGenerated(msg, RobotMessageType.GetEndpoints);
@@ -504,9 +543,12 @@ namespace RpaRobotSimulator
             }
             catch (Exception e)
             {
-                // Any failure, including bad JSON, is only written to the console. Registration
-                // then goes ahead with whatever endpoints are already configured.
+                // Any failure, including bad JSON, is written to the console and the log.
+                // Registration then goes ahead with whatever endpoints are already configured.
                 System.Console.WriteLine(e);
+                MessageGenerated(@"=================== Error Message ===================" + NEWLINE +
+                    $" Robot {robot.Name} GetEndpoints FAILED: {e.Message} " + NEWLINE +
+                    @"=================== End of Error Message ===================" + NEWLINE, RobotMessageType.GetEndpoints);
                 return false;
             }
         }
@@ -695,8 +737,9 @@ namespace RpaRobotSimulator
             // This allows to send buffer time for Heartbeat and Pywork Polling Interval.
             string loadTime = (string)configObject.SelectToken("pyReloadSettingsDateTime");
             DateTime newLoadTime;
-            // If there is no usable pyReloadSettingsDateTime, the new intervals apply at once.
-            if (!DateTime.TryParse(loadTime, out newLoadTime))
+            // If there is no usable pyReloadSettingsDateTime, the new intervals apply at once. The
+            // load time is UTC, and one with a zone is taken to UTC.
+            if (!DateTime.TryParse(loadTime, null, System.Globalization.DateTimeStyles.AdjustToUniversal, out newLoadTime))
             {
                 if (mIsEndpointRetrievalSupported)
                 {
@@ -731,8 +774,12 @@ namespace RpaRobotSimulator
                 }
             }
 
-            // Moves on to polling whether or not the intervals have been applied yet.
-            robot.NextState = RobotState.GetAssignment;
+            // After registration the robot moves on to polling, whether or not the intervals have
+            // been applied yet; a profile command leaves a case or a stop in hand where it is.
+            if (robot.NextState == RobotState.Registration || robot.NextState == RobotState.GetProfile)
+            {
+                robot.NextState = RobotState.GetAssignment;
+            }
             robot.HeartbeatStopwatch.Start();
 
             string msgTxt = GetTimeStampInRTF() + $"--  GetRobotProfile succeeded. Received heartbeat: {mHeartbeatInterval} ms." + NEWLINE;
@@ -839,8 +886,10 @@ namespace RpaRobotSimulator
             }
             else if (Convert.ToInt32(result[0]) == 500)
             {
-                // We can get a server error if there is no work to view. This is not a failure. Extend polling interval before we get this again.
-                Thread.Sleep(robot.WorkPollInterval);
+                // We can get a server error if there is no work to view. This is not a failure. The robot
+                // waits a polling interval before asking again, as after no work, while the other
+                // robots of the loop go on.
+                robot.WorkPollStopwatch.Restart();
                 return;
             }
             else
@@ -923,7 +972,11 @@ namespace RpaRobotSimulator
 
             // We do not close the assignment, and we wait until the working time has expired
             // This is mimicking doing actual work
-            robot.WorkingTimeBoundary = mRand.Next(robot.ProcessMinTime, robot.ProcessMaxTime + 1) * 1000;
+            // The worker threads share mRand, which is not thread-safe.
+            lock (mRand)
+            {
+                robot.WorkingTimeBoundary = mRand.Next(robot.ProcessMinTime, robot.ProcessMaxTime + 1) * 1000;
+            }
 
             robot.NextState = RobotState.ReportResult;
             robot.WorkingTimeStopwatch.Restart();
@@ -945,10 +998,14 @@ namespace RpaRobotSimulator
             // 1 or 2. This is then overridden with "Completed" unless a roll from 1 to 100 falls
             // within FailurePercent. For example, FailurePercent 20 fails on rolls 1 to 20, which
             // is 20%.
-            var reportedOutcome = allOutcomes[mRand.Next(1, 3)];
-            if (mRand.Next(1, 101) > robot.FailurePercent)
+            string reportedOutcome;
+            lock (mRand)
             {
-                reportedOutcome = allOutcomes[0];
+                reportedOutcome = allOutcomes[mRand.Next(1, 3)];
+                if (mRand.Next(1, 101) > robot.FailurePercent)
+                {
+                    reportedOutcome = allOutcomes[0];
+                }
             }
 
             var jsonObject = new
@@ -1080,8 +1137,8 @@ namespace RpaRobotSimulator
                 return;
             }
 
-            // Parse or token errors from the heartbeat response are swallowed. The robot's state
-            // then stays as the commands before the error left it.
+            // Parse or token errors from the heartbeat response are logged. The robot's state then
+            // stays as the commands before the error left it.
             try
             {
                 string json = postResponse[1];
@@ -1150,8 +1207,9 @@ namespace RpaRobotSimulator
                     MessageGenerated(msg, RobotMessageType.Heartbeat);
                 }
             }
-            catch
+            catch (Exception e)
             {
+                MessageGenerated(GetTimeStampInRTF() + $"{robot.Name} -- Heartbeat response could not be handled: {e.Message}" + NEWLINE, RobotMessageType.Error);
             }
         }
 

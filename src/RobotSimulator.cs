@@ -106,11 +106,12 @@ namespace RpaRobotSimulator
         }
 
         /// <summary>
-        /// Stops every session but leaves the handles in the map and on the infos, unlike
-        /// StopSimulation.
+        /// Stops every session, the runtime session of the robots added one by one among them, but
+        /// leaves the handles in the map and on the infos, unlike StopSimulation.
         /// </summary>
         public void Shutdown()
         {
+            mRPARuntimeSession?.StopLoopThroughRobots();
             if (mRobotSimQueueList == null)
             {
                 return;

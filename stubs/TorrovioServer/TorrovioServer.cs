@@ -42,6 +42,7 @@ namespace TorrovioServer
             public HashSet<string> WantedRunning = new HashSet<string>();
             public Dictionary<string, string> PendingCommands = new Dictionary<string, string>();
             public bool ProfilePending;
+            public int HeartbeatSeconds;
         }
         #endregion
 
@@ -77,6 +78,11 @@ namespace TorrovioServer
         }
 
         public int Port { get; }
+
+        /// <summary>
+        /// The status of a poll when there is no work: 404, or 500 as some servers answer then.
+        /// </summary>
+        public int NoWorkStatus { get; set; } = 404;
 
         /// <summary>
         /// One line a request: method, path, the operator it came from and its body.
@@ -131,9 +137,17 @@ namespace TorrovioServer
             }
         }
 
-        public void SetServiceProfilePending(string serviceOperator)
+        /// <summary>
+        /// The service's next heartbeat asks it to fetch its profile again, with a new heartbeat
+        /// interval where one is given.
+        /// </summary>
+        public void SetServiceProfilePending(string serviceOperator, int? heartbeatSeconds = null)
         {
-            lock (mLock) { mServices[serviceOperator].ProfilePending = true; }
+            lock (mLock)
+            {
+                mServices[serviceOperator].ProfilePending = true;
+                mServices[serviceOperator].HeartbeatSeconds = heartbeatSeconds ?? mServices[serviceOperator].HeartbeatSeconds;
+            }
         }
 
         public int OpenAssignments(string queue)
@@ -341,7 +355,7 @@ namespace TorrovioServer
                 case "rpaservice/register":
                     return RegisterService(body, out answer);
                 case "rpaservice/profile":
-                    answer = new { pyHeartbeatInterval = mHeartbeatSeconds, pyReloadSettingsDateTime = ReloadTime() };
+                    answer = new { pyHeartbeatInterval = mServices[user].HeartbeatSeconds, pyReloadSettingsDateTime = ReloadTime() };
                     return 200;
                 case "rpaservice/heartbeat":
                     return ServiceHeartbeat(user, body, out answer);
@@ -404,7 +418,7 @@ namespace TorrovioServer
             if (assignment == null)
             {
                 answer = new { error = "No work" };
-                return 404;
+                return NoWorkStatus;
             }
             assignment.TakenBy = user;
             answer = new { ID = assignment.Id, caseID = assignment.CaseId, pyAutomationID = "AUTO-" + assignment.Id };
@@ -414,7 +428,7 @@ namespace TorrovioServer
         private int RegisterService(JObject body, out object answer)
         {
             string name = (string)body["service_operator_id"];
-            var service = new ServiceOperator();
+            var service = new ServiceOperator { HeartbeatSeconds = mHeartbeatSeconds };
             foreach (var robot in body["associated_robots"] ?? new JArray())
             {
                 service.Robots.Add((string)robot["robot_id"]);

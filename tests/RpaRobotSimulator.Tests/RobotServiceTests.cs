@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -109,20 +110,67 @@ namespace RpaRobotSimulator.Tests
             {
                 var form = standIn.Show(new MainForm());
                 var grid = Grid(form);
-                Row(grid, "Cmd", robotCount: 3);
+                Row(grid, "Cmd", robotCount: 4);
                 grid.Rows[0].Cells[ON_OFF].Value = true;
-                Ui.WaitFor(() => RobotsToolTip(grid) == "CMD00: Running, CMD01: Running, CMD02: Running", "the robots running");
+                Ui.WaitFor(() => RobotsToolTip(grid) == "CMD00: Running, CMD01: Running, CMD02: Running, CMD03: Running", "the robots running");
 
-                standIn.Server.SetServiceRobotCommand("CMD00", "stop");
-                standIn.Server.SetServiceRobotCommand("CMD01", "kill");
-                standIn.Server.SetServiceRobotCommand("CMD02", "stop_now");
-                Ui.WaitFor(() => RobotsToolTip(grid) == "CMD00: Stopped, CMD01: Stopped, CMD02: Stopped", "the robots stopped");
+                // The first robot of the answer comes without a command; the others' still apply.
+                standIn.Server.SetServiceRobotCommand("CMD00", null);
+                standIn.Server.SetServiceRobotCommand("CMD01", "stop");
+                standIn.Server.SetServiceRobotCommand("CMD02", "kill");
+                standIn.Server.SetServiceRobotCommand("CMD03", "stop_now");
+                Ui.WaitFor(() => RobotsToolTip(grid) == "CMD00: Running, CMD01: Stopped, CMD02: Stopped, CMD03: Stopped", "the robots stopped");
 
-                Assert.Single(standIn.Requests("signoff CMD00"));
-                Assert.Empty(standIn.Requests("signoff CMD01"));
+                Assert.Single(standIn.Requests("signoff CMD01"));
+                Assert.Empty(standIn.Requests("signoff CMD00"));
                 Assert.Empty(standIn.Requests("signoff CMD02"));
+                Assert.Empty(standIn.Requests("signoff CMD03"));
                 grid.Rows[0].Cells[ON_OFF].Value = false;
                 Ui.Pump(500);
+            }
+        });
+
+        [Fact]
+        public void EachServiceKeepsTheHeartbeatIntervalOfItsOwnProfile() => Ui.Run(() =>
+        {
+            using (var standIn = new StandIn())
+            {
+                var form = standIn.Show(new MainForm());
+                var grid = Grid(form);
+                var slow = (RPAServiceInfo)RobotSimulationTests.Row(grid, 0, "Slow");
+                var fast = (RPAServiceInfo)RobotSimulationTests.Row(grid, 1, "Fast");
+                grid.Rows[0].Cells[ON_OFF].Value = true;
+                grid.Rows[1].Cells[ON_OFF].Value = true;
+                Ui.WaitFor(() => standIn.Requests("rpaservice/heartbeat SLOW_").Any() && standIn.Requests("rpaservice/heartbeat FAST_").Any(), "both services' heartbeats");
+
+                standIn.Server.SetServiceProfilePending("SLOW_RPASERVICEOPERATOR", 30);
+                Ui.WaitFor(() => standIn.Requests("rpaservice/profile SLOW_").Count == 2, "the slow service's new profile");
+                Ui.Pump(500);
+                int heartbeats = standIn.Requests("rpaservice/heartbeat FAST_").Count;
+                Ui.Pump(3000);
+
+                Assert.True(standIn.Requests("rpaservice/heartbeat FAST_").Count - heartbeats >= 2, "the fast service's heartbeats");
+                Assert.Equal(new[] { 30, 1 }, new[] { slow.HeartbeatInterval, fast.HeartbeatInterval });
+                grid.Rows[0].Cells[ON_OFF].Value = false;
+                grid.Rows[1].Cells[ON_OFF].Value = false;
+            }
+        });
+
+        [Fact]
+        public void ShutdownSignsOffTheRobotsTheServerStartedAndEndsTheirLoop() => Ui.Run(() =>
+        {
+            using (var standIn = new StandIn())
+            {
+                var form = standIn.Show(new MainForm());
+                var grid = Grid(form);
+                Row(grid, "Down");
+                grid.Rows[0].Cells[ON_OFF].Value = true;
+                Ui.WaitFor(() => standIn.Requests("heartbeat DOWN00").Any(), "the robot's heartbeat");
+
+                form.RobotSimulator.Shutdown();
+                Ui.WaitFor(() => standIn.Requests("signoff DOWN00").Any(), "the robot to sign off");
+                Ui.WaitFor(() => !Ui.Field<Thread>(form.RobotSimulator, "mRPARobotWorker").IsAlive, "the robots' loop to end");
+                grid.Rows[0].Cells[ON_OFF].Value = false;
             }
         });
 

@@ -225,6 +225,68 @@ namespace RpaRobotSimulator.Tests
         });
 
         [Fact]
+        public void AProfileCommandDuringACaseLetsTheCaseBeReported() => Ui.Run(() =>
+        {
+            using (var standIn = new StandIn())
+            {
+                var form = standIn.Show(new MainForm());
+                var grid = Grid(form);
+                var info = Row(grid, 0, "Busy");
+                info.ProcTimeMin = info.ProcTimeMax = 5;
+                form.QueueManager.AddCaseToQueue(ADDRESS_CHANGE, 1);
+                grid.Rows[0].Cells[ON_OFF].Value = true;
+                Ui.WaitFor(() => standIn.Requests("GET api/v1/cases/C-1 Busy00").Any(), "the case to start");
+
+                standIn.Server.SetRobotCommand("Busy00", "profile");
+                Ui.WaitFor(() => standIn.Requests("profile Busy00").Count == 2, "the profile command");
+                Ui.WaitFor(() => standIn.Requests("POST api/v1/assignments/A-1 Busy00").Any(), "the case to be reported", seconds: 10);
+                grid.Rows[0].Cells[ON_OFF].Value = false;
+                Ui.WaitFor(() => standIn.Requests("signoff Busy00").Any(), "the robot to sign off");
+            }
+        });
+
+        [Fact]
+        public void SwitchingOffWhileARobotHoldsAStopSignsOffEveryRobot() => Ui.Run(() =>
+        {
+            using (var standIn = new StandIn())
+            {
+                var form = standIn.Show(new MainForm());
+                var grid = Grid(form);
+                Row(grid, 0, "Hold", robotCount: 2).SwitchingTime = 30;
+                grid.Rows[0].Cells[ON_OFF].Value = true;
+                Ui.WaitFor(() => standIn.Requests("heartbeat Hold01").Any(), "both robots' heartbeats");
+
+                int heartbeats = standIn.Requests("heartbeat Hold00").Count;
+                standIn.Server.SetRobotCommand("Hold00", "stop");
+                Ui.WaitFor(() => standIn.Requests("heartbeat Hold00").Count > heartbeats + 1, "the stop to reach the robot");
+                grid.Rows[0].Cells[ON_OFF].Value = false;
+
+                Ui.WaitFor(() => standIn.Requests("signoff Hold00").Any() && standIn.Requests("signoff Hold01").Any(), "both robots to sign off");
+                Assert.NotEmpty(standIn.Requests("commandstatus Hold00", "\"code\":\"stop\""));
+            }
+        });
+
+        [Fact]
+        public void AServerErrorForNoWorkHoldsUpNoOtherRobot() => Ui.Run(() =>
+        {
+            using (var standIn = new StandIn(pollingSeconds: 4))
+            {
+                standIn.Server.NoWorkStatus = 500;
+                var form = standIn.Show(new MainForm());
+                var grid = Grid(form);
+                Row(grid, 0, "Err", robotCount: 2);
+                grid.Rows[0].Cells[ON_OFF].Value = true;
+                Ui.WaitFor(() => standIn.Requests("assignments/next Err01").Any(), "the second robot's poll");
+
+                int heartbeats = standIn.Requests("heartbeat Err0").Count;
+                Ui.Pump(4000);
+
+                Assert.True(standIn.Requests("heartbeat Err0").Count - heartbeats >= 4, "heartbeats while the polls wait");
+                grid.Rows[0].Cells[ON_OFF].Value = false;
+            }
+        });
+
+        [Fact]
         public void FailedEndpointRetrievalLogsTheResponseBody() => Ui.Run(() =>
         {
             using (var standIn = new StandIn())

@@ -24,14 +24,14 @@ namespace RpaRobotSimulator.Tests
         public const string OPERATOR = "operator";
         public const string PASSWORD = "password";
 
-        public StandIn(bool endpointDetails = true, int heartbeatSeconds = 1)
+        public StandIn(bool endpointDetails = true, int heartbeatSeconds = 1, int pollingSeconds = 1)
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             int port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
 
-            Server = new TorrovioServer.TorrovioServer(port, new Dictionary<string, string> { { OPERATOR, PASSWORD } }, heartbeatSeconds, 1, endpointDetails);
+            Server = new TorrovioServer.TorrovioServer(port, new Dictionary<string, string> { { OPERATOR, PASSWORD } }, heartbeatSeconds, pollingSeconds, endpointDetails);
             Server.Start();
 
             Settings.RobotManagerUrl = $"http://127.0.0.1:{port}/";
@@ -71,10 +71,6 @@ namespace RpaRobotSimulator.Tests
             foreach (var form in mForms)
             {
                 form.RobotSimulator?.Shutdown();
-                if (form.RobotSimulator != null)
-                {
-                    Ui.Field<RobotSession>(form.RobotSimulator, "mRPARuntimeSession").StopLoopThroughRobots();
-                }
                 form.QueueManager.Stop();
                 foreach (var service in Ui.Field<BindingList<RPAServiceInfo>>(form, "mRpaServiceSimList").Where(i => i.IsRunning || i.ServiceState != RPAServiceState.Stopped))
                 {
