@@ -130,11 +130,7 @@ namespace RpaRobotSimulator
             {
                 // Iterates over a copy because sign-off can call RemoveRobot, which removes
                 // entries from mRobotList while the loop is still running.
-                List<Robot> list;
-                lock (mRobotList)
-                {
-                    list = new List<Robot>(mRobotList);
-                }
+                var list = CopyRobotList();
                 foreach (Robot robot in list)
                 {
                     // Heartbeats are sent before the wait check, so a robot that is pausing
@@ -198,12 +194,7 @@ namespace RpaRobotSimulator
 
             //Report case result for created robots, from a copy again: a robot holding a stop command
             //is removed from mRobotList by its sign-off
-            List<Robot> robots;
-            lock (mRobotList)
-            {
-                robots = new List<Robot>(mRobotList);
-            }
-            foreach (Robot robot in robots)
+            foreach (Robot robot in CopyRobotList())
             {
                 // Robots that never finished registration have no server account to sign off.
                 if (!robot.IsCreated)
@@ -336,11 +327,7 @@ namespace RpaRobotSimulator
         /// </summary>
         public void AddRobot(Robot robot)
         {
-            Robot createdRobot;
-            lock (mRobotList)
-            {
-                createdRobot = mRobotList.FirstOrDefault(r => r.Name == robot.Name);
-            }
+            var createdRobot = FindRobot(robot.Name);
             if (createdRobot != null)
             {
                 return;
@@ -367,11 +354,7 @@ namespace RpaRobotSimulator
         /// </summary>
         public void RemoveRobot(Robot robot, bool IsKill = false)
         {
-            Robot createdRobot;
-            lock (mRobotList)
-            {
-                createdRobot = mRobotList.FirstOrDefault(r => r.Name == robot.Name);
-            }
+            var createdRobot = FindRobot(robot.Name);
 
             if (createdRobot == null)
             {
@@ -433,20 +416,17 @@ namespace RpaRobotSimulator
             // Dictionary.Add throws if the input list contains the same robot name twice.
             Dictionary<string, string> results = new Dictionary<string, string>();
 
-            lock (mRobotList)
+            foreach (Robot robot in robots)
             {
-                foreach (Robot robot in robots)
-                {
-                    var robotExist = mRobotList.FirstOrDefault(r => r.Name == robot.Name);
+                var robotExist = FindRobot(robot.Name);
 
-                    if (robotExist != null)
-                    {
-                        results.Add(robot.Name, "Running");
-                    }
-                    else
-                    {
-                        results.Add(robot.Name, "Stopped");
-                    }
+                if (robotExist != null)
+                {
+                    results.Add(robot.Name, "Running");
+                }
+                else
+                {
+                    results.Add(robot.Name, "Stopped");
                 }
             }
 
@@ -465,12 +445,28 @@ namespace RpaRobotSimulator
                 return false;
             }
 
+            var robotExist = FindRobot(robot.Name);
+            // A robot counts as running only once it is in the list and its registration has
+            // completed.
+            return robotExist == null ? false : robotExist.IsCreated;
+        }
+
+        /// <summary>
+        /// The robot list is changed from several threads, so it is read under its lock.
+        /// </summary>
+        private Robot FindRobot(string name)
+        {
             lock (mRobotList)
             {
-                var robotExist = mRobotList.FirstOrDefault(r => r.Name == robot.Name);
-                // A robot counts as running only once it is in the list and its registration has
-                // completed.
-                return robotExist == null ? false : robotExist.IsCreated;
+                return mRobotList.FirstOrDefault(r => r.Name == name);
+            }
+        }
+
+        private List<Robot> CopyRobotList()
+        {
+            lock (mRobotList)
+            {
+                return new List<Robot>(mRobotList);
             }
         }
 
