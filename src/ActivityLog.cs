@@ -56,11 +56,11 @@ namespace RpaRobotSimulator
             const int captionHeight = 32;
             switch (m.Msg)
             {
-                case 0x84: // hit test
+                case StyleHelper.WM_NCHITTEST:
                     // LParam carries the cursor position in screen coordinates.
                     var pos = new Point(m.LParam.ToInt32());
                     pos = PointToClient(pos);
-                    if (pos.Y < captionHeight) { m.Result = (IntPtr)2; /*HTCAPTION*/ return; }
+                    if (pos.Y < captionHeight) { m.Result = (IntPtr)StyleHelper.HTCAPTION; return; }
                     if (pos.X >= ClientSize.Width - resizeAreaSize) { if (pos.Y >= ClientSize.Height - resizeAreaSize) { m.Result = (IntPtr)17; /*HTBOTTOMRIGHT*/ return; } }
                     break;
             }

@@ -602,10 +602,10 @@ namespace RpaRobotSimulator {
 				return;
 			}
 
-			if ((message.Msg == 0x0084) &&
-				((int)message.Result == 0x1))
+			if ((message.Msg == StyleHelper.WM_NCHITTEST) &&
+				((int)message.Result == StyleHelper.HTCLIENT))
 			{
-				message.Result = (IntPtr)0x2;
+				message.Result = (IntPtr)StyleHelper.HTCAPTION;
 			}
 			else
 			{
@@ -763,7 +763,7 @@ namespace RpaRobotSimulator {
 				builder.Append(entry.Key + ": " + entry.Value + ", ");
 			}
 
-			dataGridViewRPA.Rows[rowIndex].Cells[2].ToolTipText = builder.ToString().TrimEnd(',', ' ');
+			dataGridViewRPA.Rows[rowIndex].Cells[colRobotCount.Index].ToolTipText = builder.ToString().TrimEnd(',', ' ');
 		}
 
 		private void rbRegistrationV5_CheckedChanged(object sender, EventArgs e)

@@ -25,7 +25,7 @@ namespace RpaRobotSimulator.Tests
 
         private static string RobotsToolTip(DataGridView grid)
         {
-            return grid.Rows[0].Cells[2].ToolTipText;
+            return grid.Rows[0].Cells["colRobotCount"].ToolTipText;
         }
 
         private static List<string> Messages(MainForm form)
