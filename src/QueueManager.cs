@@ -276,9 +276,7 @@ namespace RpaRobotSimulator
 
                 // Expects the count at pxResults[0].pySummaryCount[0]; a missing token or a
                 // non-integer value is caught below and also yields -1.
-                int caseCount = (int)(jsonObject.SelectToken("pxResults[0].pySummaryCount[0]"));
-
-                return caseCount;
+                return (int)jsonObject.SelectToken("pxResults[0].pySummaryCount[0]");
             }
             catch
             {

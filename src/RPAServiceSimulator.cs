@@ -178,7 +178,7 @@ namespace RpaRobotSimulator
             // Runs synchronously on the caller's thread before registration is queued, so a slow
             // lookup blocks StartSimulator.
             GetEndpoints(rpaInfo);
-            var task = Task.Run(() =>
+            Task.Run(() =>
             {
                 rpaInfo.ServiceState = RPAServiceState.Registration;
                 var message = FormatMessage(rpaInfo.RPAServiceName + " -- Registering service operator...");
@@ -289,14 +289,11 @@ namespace RpaRobotSimulator
                     var responseObj = JsonConvert.DeserializeObject<RpaProfileResponse>(data);
 
                     //heartbeat interval
-                    int heartbeatInterval;
-                    // Round-trips an int through a string, so heartbeatInterval always equals the
-                    // deserialized value; a missing field deserializes to 0, which makes the
-                    // heartbeat loop sleep zero seconds.
-                    int.TryParse(responseObj.HeartbeatInterval.ToString(), out heartbeatInterval);
+                    // A missing field deserializes to 0, which makes the heartbeat loop sleep zero
+                    // seconds.
+                    int heartbeatInterval = responseObj.HeartbeatInterval;
                     // profile update delay; the load time is UTC, and one with a zone is taken to UTC
-                    var loadTime = Convert.ToString(responseObj.LoadTime);
-                    if (!DateTime.TryParse(loadTime, null, System.Globalization.DateTimeStyles.AdjustToUniversal, out DateTime dateTimeLoadValue))
+                    if (!DateTime.TryParse(responseObj.LoadTime, null, System.Globalization.DateTimeStyles.AdjustToUniversal, out DateTime dateTimeLoadValue))
                     {
                         // The flag is set only when the server listed its endpoints, so the format
                         // warning shows only for such a server; the interval is updated either

@@ -616,7 +616,7 @@ namespace RpaRobotSimulator
                 url = Settings.UrlCombine(Settings.RobotManagerUrl, Settings.EndpointRegistration);
                 result = HttpPost(url,
                     content,
-                    (int)Settings.AuthenticationMode == (int)ServerAuthMode.Basic ? robot.DispatchUser : null,
+                    Settings.AuthenticationMode == ServerAuthMode.Basic ? robot.DispatchUser : null,
                     robot.DispatcherPassword);
 
                 // An empty status means HttpPost caught an exception. Any code of 300 or above
@@ -1004,22 +1004,18 @@ namespace RpaRobotSimulator
                 }
             }
 
-            var jsonObject = new
-            {
-                id = robot.AutomationId,
-                caseResult = reportedOutcome
-            };
-
-            var jsonObject2 = new
-            {
-                pyWorkPage = jsonObject
-            };
-            var jsonObject3 = new
-            {
-                content = jsonObject2
-            };
             // Nested as {"content":{"pyWorkPage":{"id":...,"caseResult":...}}}.
-            var json = JsonConvert.SerializeObject(jsonObject3);
+            var json = JsonConvert.SerializeObject(new
+            {
+                content = new
+                {
+                    pyWorkPage = new
+                    {
+                        id = robot.AutomationId,
+                        caseResult = reportedOutcome
+                    }
+                }
+            });
 
             var url = Settings.UrlCombine(Settings.RobotManagerUrl, string.Format(Settings.EndpointWorkResult, robot.AssignmentId));
             string[] result = HttpPost(url, json, robot.Name, robot.Password);
