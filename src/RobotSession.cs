@@ -1278,8 +1278,8 @@ namespace RpaRobotSimulator
             }
             var outcome = signOffFailed ? "Failed" : "Succeeded";
 
-            string msg2 = GetTimeStampInRTF() + $"{robot.Name} Heartbeat: {robot.HeartbeatIntSec()}s Poll: {robot.WorkPollingIntSec()}s -- Robot Signoff {outcome}" + NEWLINE; ;
-            MessageGenerated(msg2, RobotMessageType.Registration);
+            string signOffMsg = GetTimeStampInRTF() + $"{robot.Name} Heartbeat: {robot.HeartbeatIntSec()}s Poll: {robot.WorkPollingIntSec()}s -- Robot Signoff {outcome}" + NEWLINE; ;
+            MessageGenerated(signOffMsg, RobotMessageType.Registration);
 
             if (signOffFailed)
             {

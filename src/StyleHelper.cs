@@ -110,8 +110,8 @@ namespace RpaRobotSimulator
 
                 // No continue follows here; a RadioButton is not a CheckBox, so neither styler
                 // runs for the other.
-                RadioButton raddiobutton = control as RadioButton;
-                if (raddiobutton != null) { StyleRadioButton(raddiobutton); }
+                RadioButton radioButton = control as RadioButton;
+                if (radioButton != null) { StyleRadioButton(radioButton); }
                 CheckBox checkbox = control as CheckBox;
                 if (checkbox != null) { StyleCheckbox(checkbox); }
             }
