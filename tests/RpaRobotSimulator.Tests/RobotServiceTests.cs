@@ -110,9 +110,11 @@ namespace RpaRobotSimulator.Tests
             {
                 var form = standIn.Show(new MainForm());
                 var grid = Grid(form);
-                Row(grid, "Cmd", robotCount: 4);
+                var info = Row(grid, "Cmd", robotCount: 4);
                 grid.Rows[0].Cells[ON_OFF].Value = true;
                 Ui.WaitFor(() => RobotsToolTip(grid) == "CMD00: Running, CMD01: Running, CMD02: Running, CMD03: Running", "the robots running");
+                // A robot is listed as running once started, and has an account to sign off once registered.
+                Ui.WaitFor(() => info.Robots.All(form.RobotSimulator.IsRobotRunning), "the robots registered");
 
                 // The first robot of the answer comes without a command; the others' still apply.
                 standIn.Server.SetServiceRobotCommand("CMD00", null);
