@@ -687,10 +687,13 @@ namespace RpaRobotSimulator {
 		private void allOnRPAService_Click(object sender, EventArgs e)
 		{
 			int rowIndex = 0;
+			// A running service is left as it is: starting it again would register it a second time.
+			var stoppedInfos = new List<RPAServiceInfo>();
 			foreach (RPAServiceInfo info in this.mRpaServiceSimList)
 			{
-				if (info.IsReady())
+				if (info.IsReady() && !info.IsRunning)
 				{
+					stoppedInfos.Add(info);
 					info.IsRunning = true;
 					if(String.IsNullOrEmpty(info.RegOpUsername) || String.IsNullOrEmpty(info.RegOpPassword))
                     {
@@ -704,7 +707,7 @@ namespace RpaRobotSimulator {
 				}
 				rowIndex++;
 			}
-			mRpaServiceSimulator.StartSimulations(mRpaServiceSimList.Where(info => info.IsRunning).ToArray());
+			mRpaServiceSimulator.StartSimulations(stoppedInfos.ToArray());
 			dataGridViewRPA.Refresh();
 		}
 

@@ -85,21 +85,30 @@ namespace RpaRobotSimulator.Tests
         });
 
         [Fact]
-        public void AllOnStartsEveryServiceAndAllOffStopsThem() => Ui.Run(() =>
+        public void AllOnStartsTheServicesNotRunningAndAllOffStopsThem() => Ui.Run(() =>
         {
             using (var standIn = new StandIn())
             {
                 var form = standIn.Show(new MainForm());
                 var grid = Grid(form);
-                var robots = grid.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => ((RPAServiceInfo)r.DataBoundItem).RobotNamePrefix.ToUpperInvariant() + "00").ToList();
+                var infos = grid.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => (RPAServiceInfo)r.DataBoundItem).ToList();
+                var robots = infos.Select(i => i.RobotNamePrefix.ToUpperInvariant() + "00").ToList();
+                grid.Rows[0].Cells[ON_OFF].Value = true;
+                Ui.WaitFor(() => standIn.Requests("heartbeat " + robots[0]).Any(), "the first service's robot");
 
                 Ui.Click(form, "allOnRPAService");
                 Ui.WaitFor(() => robots.All(r => standIn.Requests("heartbeat " + r).Any()), "every service's robot");
+                // The service that was already On keeps its heartbeats going, from one registration.
+                int heartbeats = standIn.Requests("rpaservice/heartbeat " + infos[0].RPAServiceName).Count;
+                Ui.Pump(2500);
+                Assert.True(standIn.Requests("rpaservice/heartbeat " + infos[0].RPAServiceName).Count > heartbeats);
+                Assert.Equal(new[] { robots[0] }, infos[0].Robots.Select(r => r.Name));
+                Assert.Single(standIn.Requests("rpaservice/register", infos[0].RPAServiceName));
                 Ui.Click(form, "allOffRPAService");
                 Ui.WaitFor(() => robots.All(r => standIn.Requests("signoff " + r).Any()), "every robot to sign off");
 
                 Assert.Equal(3, standIn.Requests("rpaservice/register").Count);
-                Assert.All(grid.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow), r => Assert.False(((RPAServiceInfo)r.DataBoundItem).IsRunning));
+                Assert.All(infos, info => Assert.False(info.IsRunning));
             }
         });
 
