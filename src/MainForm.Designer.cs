@@ -175,6 +175,7 @@ namespace RpaRobotSimulator {
 			this.dataGridViewSimulationDetail.RowTemplate.Height = 24;
 			this.dataGridViewSimulationDetail.Size = new System.Drawing.Size(759, 302);
 			this.dataGridViewSimulationDetail.TabIndex = 0;
+			this.dataGridViewSimulationDetail.CellBeginEdit += new System.Windows.Forms.DataGridViewCellCancelEventHandler(this.dataGridViewSimulationDetail_CellBeginEdit);
 			this.dataGridViewSimulationDetail.CellMouseUp += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.dataGridViewSimulationDetail_CellMouseUp);
 			this.dataGridViewSimulationDetail.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(this.dataGridViewSimulationDetail_CellValueChanged);
 			this.dataGridViewSimulationDetail.RowsAdded += new System.Windows.Forms.DataGridViewRowsAddedEventHandler(this.dataGridViewSimulationDetail_RowsAdded);
@@ -444,6 +445,7 @@ namespace RpaRobotSimulator {
 			this.dataGridViewRPA.RowTemplate.Height = 24;
 			this.dataGridViewRPA.Size = new System.Drawing.Size(759, 302);
 			this.dataGridViewRPA.TabIndex = 1;
+			this.dataGridViewRPA.CellBeginEdit += new System.Windows.Forms.DataGridViewCellCancelEventHandler(this.dataGridViewRPA_CellBeginEdit);
 			this.dataGridViewRPA.CellContentClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dataGridViewRPA_CellContentClick);
 			this.dataGridViewRPA.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(this.dataGridViewRPA_CellValueChanged);
 			this.dataGridViewRPA.RowsAdded += new System.Windows.Forms.DataGridViewRowsAddedEventHandler(this.dataGridViewRPA_RowsAdded);
@@ -659,6 +661,7 @@ namespace RpaRobotSimulator {
 			this.dataGridViewQueueManagement.RowTemplate.Height = 24;
 			this.dataGridViewQueueManagement.Size = new System.Drawing.Size(763, 204);
 			this.dataGridViewQueueManagement.TabIndex = 0;
+			this.dataGridViewQueueManagement.CellBeginEdit += new System.Windows.Forms.DataGridViewCellCancelEventHandler(this.dataGridViewQueueManagement_CellBeginEdit);
 			this.dataGridViewQueueManagement.CellMouseUp += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.dataGridViewQueueManagement_CellMouseUp);
 			this.dataGridViewQueueManagement.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(this.dataGridViewQueueManagement_CellValueChanged);
 			// 

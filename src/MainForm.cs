@@ -328,16 +328,39 @@ namespace RpaRobotSimulator {
 
 		/// <summary>
 		/// Ends the edit of a clicked box. Under Mono a new row (*) whose box was clicked is still the new row, and
-		/// EndEdit there adds a further new row that the grid then fails to leave; so the grid is bound anew instead,
-		/// through DataMember (Mono does that without the further row), which ends the edit and keeps the clicked row
-		/// as an ordinary one. The clicked cell is made current again, and the rows whose On/Off box (the first column
-		/// given) is set are locked again. On Windows the clicked box has already made its row an ordinary one.
+		/// EndEdit there adds a further new row that the grid then fails to leave; so the grid is bound anew instead.
+		/// On Windows the clicked box has already made its row an ordinary one.
 		/// </summary>
 		private void EndCheckBoxEdit(System.Windows.Forms.DataGridView control, int columnIndex, int rowIndex, params int[] columnNumberToEnableEditing) {
 			if (!control.IsCurrentCellInEditMode || !control.Rows[rowIndex].IsNewRow) {
 				control.EndEdit();
 				return;
 			}
+			BindGridAnew(control, columnIndex, rowIndex, columnNumberToEnableEditing);
+		}
+
+		/// <summary>
+		/// Begins the edit of a cell typed into in the new row (*). Mono adds the row's item to the grid's list when the
+		/// row is entered, and its own commit of that row at the end of the edit fails (it enters a further new row and
+		/// loses the item); so the item is added for good and the grid bound anew first, and the edit begins in the row,
+		/// now an ordinary one. On Windows the new row has no item before its edit, and nothing is done here.
+		/// </summary>
+		private void BeginNewRowEdit(System.Windows.Forms.DataGridView control, System.Windows.Forms.DataGridViewCellCancelEventArgs e, params int[] columnNumberToEnableEditing) {
+			if (!control.Rows[e.RowIndex].IsNewRow || control.Rows[e.RowIndex].DataBoundItem == null || control.CurrentCell.EditType == null) {
+				return;
+			}
+			e.Cancel = true;
+			((System.ComponentModel.ICancelAddNew)control.DataSource).EndNew(e.RowIndex);
+			BindGridAnew(control, e.ColumnIndex, e.RowIndex, columnNumberToEnableEditing);
+			control.BeginEdit(true);
+		}
+
+		/// <summary>
+		/// Binds a grid anew through DataMember (Mono does that without a further new row), which ends its edit and
+		/// keeps the new row's item as an ordinary row. The given cell is made current again, and the rows whose On/Off
+		/// box (the first column given) is set are locked again.
+		/// </summary>
+		private void BindGridAnew(System.Windows.Forms.DataGridView control, int columnIndex, int rowIndex, params int[] columnNumberToEnableEditing) {
 			control.DataMember = null;
 			control.DataMember = string.Empty;
 			control.CurrentCell = control[columnIndex, rowIndex];
@@ -484,6 +507,10 @@ namespace RpaRobotSimulator {
 			}
 		}
 
+		private void dataGridViewSimulationDetail_CellBeginEdit(object sender, System.Windows.Forms.DataGridViewCellCancelEventArgs e) {
+			BeginNewRowEdit(dataGridViewSimulationDetail, e, isRunningDataGridViewCheckBoxColumn.Index, isReadyForWorkDataGridViewCheckBoxColumn.Index);
+		}
+
 		/// <summary>
 		/// Rows added event - triggers the robot simulator calc
 		/// </summary>
@@ -523,6 +550,10 @@ namespace RpaRobotSimulator {
 			if (e.ColumnIndex == isRunningDataGridViewCheckBoxColumnQueueMng.Index && e.RowIndex != -1) {
 				EndCheckBoxEdit(dataGridViewQueueManagement, e.ColumnIndex, e.RowIndex, isRunningDataGridViewCheckBoxColumnQueueMng.Index);
 			}
+		}
+
+		private void dataGridViewQueueManagement_CellBeginEdit(object sender, System.Windows.Forms.DataGridViewCellCancelEventArgs e) {
+			BeginNewRowEdit(dataGridViewQueueManagement, e, isRunningDataGridViewCheckBoxColumnQueueMng.Index);
 		}
 
 		private void UpdateQueueCaseCount(string queueName, int curCount) {
@@ -682,6 +713,11 @@ namespace RpaRobotSimulator {
 		{
 			// EndEdit rather than CommitEdit: Mono raises CellValueChanged a second time after a CommitEdit here.
 			EndCheckBoxEdit(dataGridViewRPA, e.ColumnIndex, e.RowIndex, colOnOff.Index, colApplicationStatus.Index);
+		}
+
+		private void dataGridViewRPA_CellBeginEdit(object sender, System.Windows.Forms.DataGridViewCellCancelEventArgs e)
+		{
+			BeginNewRowEdit(dataGridViewRPA, e, colOnOff.Index, colApplicationStatus.Index);
 		}
 
 		private void allOnRPAService_Click(object sender, EventArgs e)

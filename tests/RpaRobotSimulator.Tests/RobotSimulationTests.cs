@@ -168,6 +168,40 @@ namespace RpaRobotSimulator.Tests
         });
 
         [Fact]
+        public void ARowTypedIntoTheNewRowStaysAsOneRowAndStarts() => Ui.Run(() =>
+        {
+            using (var standIn = new StandIn())
+            {
+                var form = standIn.Show(new MainForm());
+                var grids = new[]
+                {
+                    ("dataGridViewSimulationDetail", ON_OFF, "robotCountDataGridViewTextBoxColumn", new[] { "2", "Q1", "Banking", "1", "2" }, new[] { "robotics/v1/register operator", "\"Q101\"" }),
+                    ("dataGridViewRPA", "colOnOff", "colRobotNamePrefix", new[] { "Typed", "1", "Banking" }, new[] { "rpaservice/register", "\"TYPED00\"" }),
+                    ("dataGridViewQueueManagement", "isRunningDataGridViewCheckBoxColumnQueueMng", "caseIdDataGridViewTextBoxColumn", new[] { ADDRESS_CHANGE, "AddressChange", "1", "2" }, new[] { "POST api/v1/cases operator", ADDRESS_CHANGE }),
+                };
+
+                foreach (var (name, onOff, first, values, started) in grids)
+                {
+                    var grid = Ui.Front<DataGridView>(form, name);
+                    int rows = grid.Rows.Count;
+                    Ui.Click(grid, grid.NewRowIndex, first);
+                    foreach (string value in values)
+                    {
+                        Ui.Type(grid, value);
+                    }
+
+                    Assert.Equal(rows + 1, grid.Rows.Count);
+                    Assert.True(grid.Rows[rows].IsNewRow);
+                    var row = grid.Rows[rows - 1];
+                    Assert.Equal(values, values.Select((value, i) => row.Cells[grid.Columns[first].Index + i].FormattedValue));
+                    row.Cells[onOff].Value = true;
+                    Ui.WaitFor(() => standIn.Requests(started).Any(), "the typed row to start");
+                    row.Cells[onOff].Value = false;
+                }
+            }
+        });
+
+        [Fact]
         public void ApplicationStatusOffStopsEveryRobotOfTheRowPolling() => Ui.Run(() =>
         {
             using (var standIn = new StandIn())

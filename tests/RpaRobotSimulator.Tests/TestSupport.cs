@@ -215,6 +215,23 @@ namespace RpaRobotSimulator.Tests
             Pump(300);
         }
 
+        /// <summary>
+        /// Types a value into the current cell of a grid and presses Tab, as the window system hands keys to it: each
+        /// character to the grid, which begins the edit and passes it to its editing control, and Tab to that control.
+        /// </summary>
+        public static void Type(DataGridView grid, string value)
+        {
+            const int WM_KEYDOWN = 0x100, WM_CHAR = 0x102;
+            var wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance);
+            foreach (char c in value)
+            {
+                wndProc.Invoke(grid, new object[] { Message.Create(grid.Handle, WM_CHAR, (IntPtr)c, IntPtr.Zero) });
+            }
+            var tab = Message.Create(grid.EditingControl.Handle, WM_KEYDOWN, (IntPtr)Keys.Tab, IntPtr.Zero);
+            grid.EditingControl.PreProcessMessage(ref tab);
+            Pump(100);
+        }
+
         public static T Field<T>(object target, string name)
         {
             for (Type type = target.GetType(); ; type = type.BaseType)
