@@ -207,11 +207,8 @@ namespace RpaRobotSimulator.Tests
             var bounds = grid.GetCellDisplayRectangle(grid.Columns[column].Index, rowIndex, false);
             var point = (IntPtr)((bounds.Y + bounds.Height / 2) << 16 | (bounds.X + bounds.Width / 2));
             const int WM_LBUTTONDOWN = 0x201, WM_LBUTTONUP = 0x202, MK_LBUTTON = 1;
-            var wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance);
-            foreach (int message in new[] { WM_LBUTTONDOWN, WM_LBUTTONUP })
-            {
-                wndProc.Invoke(grid, new object[] { Message.Create(grid.Handle, message, (IntPtr)(message == WM_LBUTTONDOWN ? MK_LBUTTON : 0), point) });
-            }
+            Send(grid, WM_LBUTTONDOWN, (IntPtr)MK_LBUTTON, point);
+            Send(grid, WM_LBUTTONUP, IntPtr.Zero, point);
             Pump(300);
         }
 
@@ -222,14 +219,21 @@ namespace RpaRobotSimulator.Tests
         public static void Type(DataGridView grid, string value)
         {
             const int WM_KEYDOWN = 0x100, WM_CHAR = 0x102;
-            var wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance);
             foreach (char c in value)
             {
-                wndProc.Invoke(grid, new object[] { Message.Create(grid.Handle, WM_CHAR, (IntPtr)c, IntPtr.Zero) });
+                Send(grid, WM_CHAR, (IntPtr)c, IntPtr.Zero);
             }
             var tab = Message.Create(grid.EditingControl.Handle, WM_KEYDOWN, (IntPtr)Keys.Tab, IntPtr.Zero);
             grid.EditingControl.PreProcessMessage(ref tab);
             Pump(100);
+        }
+
+        /// <summary>
+        /// Hands a window message to a control's own message handling.
+        /// </summary>
+        private static void Send(Control control, int message, IntPtr wParam, IntPtr lParam)
+        {
+            typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { Message.Create(control.Handle, message, wParam, lParam) });
         }
 
         public static T Field<T>(object target, string name)
