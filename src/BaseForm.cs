@@ -82,9 +82,11 @@ namespace RpaRobotSimulator
                         {
                             if (item != null)
                             {
-                                // Loaded robots and services always start stopped, whatever state
-                                // was saved. Null entries in any section are skipped.
+                                // Loaded robots, services and queue profiles always start stopped,
+                                // whatever state or handle was saved. Null entries in any section
+                                // are skipped.
                                 item.IsRunning = false;
+                                item.SimulationHandleId = null;
                                 mRobotSimList.Add(item);
                             }
                         }
@@ -113,6 +115,7 @@ namespace RpaRobotSimulator
                         {
                             if (item != null)
                             {
+                                item.IsRunning = false;
                                 mQueueManagementList.Add(item);
                             }
                         }

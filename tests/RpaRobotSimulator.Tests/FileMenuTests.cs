@@ -71,6 +71,42 @@ namespace RpaRobotSimulator.Tests
         });
 
         [Fact]
+        public void RowsSavedWhileOnAreLoadedOffAndStartWhenSwitchedOn() => Ui.Run(() =>
+        {
+            var rows = new[]
+            {
+                ("dataGridViewSimulationDetail", "isRunningDataGridViewCheckBoxColumn", "robotics/v1/register operator"),
+                ("dataGridViewQueueManagement", "isRunningDataGridViewCheckBoxColumnQueueMng", "POST api/v1/cases operator"),
+            };
+            File.Delete(Settings.SimDataFilePath);
+            try
+            {
+                foreach (bool saving in new[] { true, false })
+                {
+                    using (var standIn = new StandIn())
+                    {
+                        var form = standIn.Show(new MainForm());
+                        foreach (var (grid, onOff, started) in rows)
+                        {
+                            var cell = Ui.Front<DataGridView>(form, grid).Rows[0].Cells[onOff];
+                            Assert.False((bool)cell.Value);
+                            cell.Value = true;
+                            Ui.WaitFor(() => standIn.Requests(started).Any(), "the row to start");
+                        }
+                        if (saving)
+                        {
+                            Click(form, "tsmiSave");
+                        }
+                    }
+                }
+            }
+            finally
+            {
+                File.Delete(Settings.SimDataFilePath);
+            }
+        });
+
+        [Fact]
         public void AStartFileWithoutRobotServicesKeepsItsRobotSimulations() => Ui.Run(() =>
         {
             using (var standIn = new StandIn())
